@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using Microsoft.WindowsAPICodePack.Shell;
+using PortalsMVVM;
+using PortalsMVVM.Domain;
+using PortalsMVVM.Domain.Shell;
+using PortalsMVVM.Domain.Utils;
+
+namespace Portals.Utilities
+{
+  internal class FileHandler
+  {
+    /// <summary>
+    /// Opens the shell Properties dialog for the file. Returns the ShellExecuteEx result.
+    /// </summary>
+    public static bool ShowFileProperties( string fileName ) {
+      var info = new ShellStructures.SHELLEXECUTEINFO() {
+        cbSize = Marshal.SizeOf<ShellStructures.SHELLEXECUTEINFO>(),
+        lpVerb = "properties",
+        lpFile = fileName,
+        nShow = 5,
+        fMask = 12u
+      };
+      return ShellImports.ShellExecuteEx( ref info );
+    }
+
+    /// <summary>
+    /// A missing path shows an error dialog. A failed start is only logged.
+    /// </summary>
+    public static void OpenFileOrFolder( string path, bool isDirectory ) {
+      if( !isDirectory ) {
+        if( File.Exists( path ) ) {
+          try {
+            Process process = new Process() {
+              StartInfo = { FileName = path, UseShellExecute = true }
+            };
+            process.Start();
+            return;
+          }
+          catch( Exception e ) {
+            MyLogger.Log( e.Message );
+          }
+        }
+        else
+          DialogHandler.ShowMaterialErrorBox( "The file:\n\n" + path + "\n\ndoes not exist!", "Open file error" );
+      }
+      else {
+        if( Directory.Exists( path ) ) {
+          try {
+            Process process = new Process() {
+              StartInfo = { FileName = "explorer.exe", Arguments = "\"" + path + "\"", UseShellExecute = true }
+            };
+            process.Start();
+            return;
+          }
+          catch( Exception e ) {
+            MyLogger.Log( e.Message );
+          }
+        }
+        else
+          DialogHandler.ShowMaterialErrorBox( "The folder:\n\n" + path + "\n\ndoes not exist!", "Open folder error" );
+      }
+    }
+
+    public static bool SendToRecycleBin( string path, ShellFlags.FileOperationFlags flags ) {
+      return SendToRecycleBin( ( IList<string> ) new string[] {
+        path
+      }, flags );
+    }
+
+    public static bool SendToRecycleBin( IList<string> paths, ShellFlags.FileOperationFlags flags ) {
+      try {
+        ShellStructures.SHFILEOPSTRUCT lpFileOp = new ShellStructures.SHFILEOPSTRUCT() {
+          wFunc = ShellFlags.FileOperationType.FO_DELETE,
+          pFrom = string.Join( "\0", ( IEnumerable<string> ) paths ) + "\0\0",
+          fFlags = ShellFlags.FileOperationFlags.FOF_ALLOWUNDO | flags
+        };
+        ShellImports.SHFileOperation( ref lpFileOp );
+        // True only means no exception was thrown. The shell's result code is not read.
+        return true;
+      }
+      catch( Exception ) {
+        return false;
+      }
+    }
+
+    public static ImageSource ExtractIcon( string path, bool isDir ) {
+      // Folders always use the Code Pack thumbnail.
+      if( GlobalSettings.Instance.UseAlternateIconRetrievalMethod || isDir )
+        return ShellObject.FromParsingName( path ).Thumbnail.MediumBitmapSource;
+      ShellStructures.SHFILEINFO psfi = new ShellStructures.SHFILEINFO();
+      // 0x4010 is SHGFI_SYSICONINDEX | SHGFI_USEFILEATTRIBUTES. It fills iIcon with the system
+      // image list index.
+      ShellImports.SHGetFileInfo( path, 0U, ref psfi, ( uint ) Marshal.SizeOf( psfi ), 0x4010U );
+      Microsoft.WindowsAPICodePack.COMNative.Shell.IImageList ppv = null;
+      // IID of IImageList.
+      Guid riid = new Guid( "46EB5926-582E-4017-9FDF-E8998DAA0950" );
+      // List 2 is SHIL_EXTRALARGE.
+      ShellImports.SHGetImageList( 2, ref riid, ref ppv );
+      IntPtr phicon = IntPtr.Zero;
+      ppv.GetIcon( psfi.iIcon, ( Microsoft.WindowsAPICodePack.COMNative.Shell.ImageListDrawFlags ) 4129, out phicon );
+      try {
+        BitmapSource fromHicon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon( phicon, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions() );
+        // Release the icon handle from GetIcon once the bitmap exists.
+        ShellImports.DestroyIcon( phicon );
+        return ( ImageSource ) fromHicon;
+      }
+      catch( Exception ex ) {
+        MyLogger.Log( "Error in IconExtractor! " + ex.Message );
+      }
+      // Reached only when the bitmap conversion throws, so callers must accept null.
+      return ( ImageSource ) null;
+    }
+
+    public static string GenerateFileName( string fileName, string desiredPath ) {
+      string str1 = fileName;
+      int num = 1;
+      while( File.Exists( desiredPath + "\\" + fileName ) ) {
+        // The name is always rebuilt from the original, giving "a(1).txt", then "a(2).txt", never
+        // "a(1)(2).txt".
+        fileName = Path.GetFileNameWithoutExtension( str1 ) + "(" + num + ")" + Path.GetExtension( str1 );
+        ++num;
+      }
+      return fileName;
+    }
+
+    public static string GenerateFolderName( string folderName, string desiredPath ) {
+      string str = folderName;
+      int num = 1;
+      while( Directory.Exists( desiredPath + "\\" + folderName ) ) {
+        // No extension split, so "New folder" becomes "New folder(1)".
+        folderName = str + "(" + num + ")";
+        ++num;
+      }
+      return folderName;
+    }
+
+    public static string GetFolderName( string path ) {
+      // Splits on '/' if present, else '\'. A trailing separator yields "", e.g. "C:\a\".
+      return ( !path.Contains( "/" ) ? path.Split( '\\' ) : path.Split( '/' ) ).Last();
+    }
+  }
+}

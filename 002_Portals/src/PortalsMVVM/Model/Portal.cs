@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Controls;
+
+namespace PortalsMVVM.Model
+{
+    /// <summary>
+    /// One desktop panel. CustomSettings has no initializer and stays null until assigned.
+    /// </summary>
+    public class Portal
+    {
+        //Appearance and Settings
+        public DefaultPortalSettings CustomSettings { get; set; }
+
+        public bool IsLocked { get; set; }
+        public bool SettingsOverridden { get; set; }
+        public bool TitleBarOnBottom { get; set; }
+        public bool TitleBarHidden { get; set; }
+        public bool IsMinimized { get; set; } = false;
+        public bool IsVisible { get; set; } = true;
+        public Dock TitlebarPosition { get; set; } = Dock.Top;
+
+        // Sorting
+        public List<PortalItem> CustomSortOrder { get; set; } = new List<PortalItem>();
+
+        /// <summary>
+        /// This starts at the enum's zero value.
+        /// </summary>
+        public PortalSortType SortType { get; set; }
+        public ListSortDirection SortOrder { get; set; } = ListSortDirection.Ascending;
+        public bool CustomSortOrderEnabled { get; set; } = false;
+
+        //Information
+        public string PortalPath { get; set; } = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+
+        /// <summary>
+        /// Next(25, 250) returns 25 to 249. Top and left each build their own Random, so they are
+        /// drawn separately.
+        /// </summary>
+        public double PositionTop { get; set; } = new Random().Next(25, 250);
+        public double PositionLeft { get; set; } = new Random().Next(25, 250);
+        public double Width { get; set; } = 375;
+        public double Height { get; set; } = 225;
+        public int DisplayNumber { get; set; } = 0;
+    }
+}
