@@ -1,0 +1,12 @@
+namespace Portals.Model.Enum
+{
+    public enum PortalSortType
+    {
+        Name,
+        Type,
+        FileSize,
+        CreationDate,
+        LastModifiedDate,
+        CustomSortOrder
+    }
+}
