@@ -1,10 +1,14 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Text.Json.Serialization;
 using PortalsMVVM.Domain;
+using PortalsMVVM.Domain.Utils;
 using Prism.Mvvm;
 using System.Text.Json;
 using System.Windows;
 using PortalsMVVM.Globals;
 using PortalsMVVM.Model;
+using PortalsMVVM.ViewModel.PortalWindow;
 
 namespace PortalsMVVM
 {
@@ -13,6 +17,47 @@ namespace PortalsMVVM
     /// </summary>
     public class GlobalSettings
     {
+        private static volatile GlobalSettings instance;
+        private static object syncRoot = new object();
+
+        /// <summary>
+        /// Loaded from the saved settings when first asked for; new defaults when none are saved.
+        /// </summary>
+        public static GlobalSettings Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    lock (syncRoot)
+                    {
+                        if (instance == null)
+                            instance = Serializer.RetrieveGlobalSettings() ?? new GlobalSettings();
+                    }
+                }
+
+                return instance;
+            }
+        }
+
+        /// <summary>
+        /// Set at start-up from the marker file; it does not load the settings.
+        /// </summary>
+        public static bool DebugMode { get; set; }
+
+        private ObservableCollection<PortalWindowViewModel> _portals;
+
+        /// <summary>
+        /// The open portals' view models; not saved with the settings (Serializer.SavePortals
+        /// writes their portals).
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollection<PortalWindowViewModel> Portals
+        {
+            get => _portals ??= new ObservableCollection<PortalWindowViewModel>();
+            set => _portals = value;
+        }
+
         /// <summary>
         /// This has no initializer, so it stays null until something assigns it.
         /// </summary>

@@ -8,6 +8,28 @@ namespace PortalsMVVM.Model
     /// </summary>
     public class DefaultPortalSettings
     {
+        public DefaultPortalSettings() { }
+
+        /// <summary>
+        /// A copy, so a portal's custom settings start from the defaults without sharing them.
+        /// </summary>
+        public DefaultPortalSettings(DefaultPortalSettings other)
+        {
+            TitleBarColor = other.TitleBarColor;
+            TitleBarForegroundColor = other.TitleBarForegroundColor;
+            TitleBarTransparency = other.TitleBarTransparency;
+            IconSize = other.IconSize;
+            ContentAreaColor = other.ContentAreaColor;
+            ContentAreaForegroundColor = other.ContentAreaForegroundColor;
+            ContentAreaTransparency = other.ContentAreaTransparency;
+            ShowFileExtensions = other.ShowFileExtensions;
+            HideLinkUrl = other.HideLinkUrl;
+            CornerRadius = other.CornerRadius;
+            BorderThickness = other.BorderThickness;
+            BorderColor = other.BorderColor;
+            CenterTitle = other.CenterTitle;
+        }
+
         public string TitleBarColor { get; set; } = "#2c3e50";
         /// <summary>
         /// Colors.White.ToString() gives "#FFFFFFFF", an eight-digit ARGB string, while the

@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.IO;
+using System.Text.Json.Serialization;
 using System.Windows.Controls;
+using PortalsMVVM.ViewModel.PortalItem;
 
 namespace PortalsMVVM.Model
 {
@@ -10,6 +14,19 @@ namespace PortalsMVVM.Model
     /// </summary>
     public class Portal
     {
+        public Portal() { }
+
+        public Portal(string path)
+        {
+            PortalPath = path;
+        }
+
+        /// <summary>
+        /// The items shown; built from the folder, not saved.
+        /// </summary>
+        [JsonIgnore]
+        public ObservableCollection<PortalItemViewModel> Items { get; set; } = new ObservableCollection<PortalItemViewModel>();
+
         //Appearance and Settings
         public DefaultPortalSettings CustomSettings { get; set; }
 
@@ -33,6 +50,8 @@ namespace PortalsMVVM.Model
 
         //Information
         public string PortalPath { get; set; } = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+        [JsonIgnore]
+        public string PortalName => Path.GetFileName(PortalPath);
 
         /// <summary>
         /// Next(25, 250) returns 25 to 249. Top and left each build their own Random, so they are
@@ -43,5 +62,13 @@ namespace PortalsMVVM.Model
         public double Width { get; set; } = 375;
         public double Height { get; set; } = 225;
         public int DisplayNumber { get; set; } = 0;
+
+        /// <summary>
+        /// Position and size as fractions of the working area of screen DisplayNumber.
+        /// </summary>
+        public double LeftPercentage { get; set; }
+        public double TopPercentage { get; set; }
+        public double WidthPercentage { get; set; }
+        public double HeightPercentage { get; set; }
     }
 }

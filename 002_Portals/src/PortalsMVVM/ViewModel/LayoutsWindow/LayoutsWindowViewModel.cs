@@ -11,7 +11,6 @@ using PortalsMVVM.ViewModel.MainWindow;
 using PortalsMVVM.ViewModel.PortalWindow;
 using PortalsMVVM.Model;
 using MaterialDesignThemes.Wpf;
-using PortalsMVVM.View.LayoutsWindow;
 using PortalsMVVM.Domain;
 
 namespace PortalsMVVM.ViewModel.LayoutsWindow

@@ -37,6 +37,8 @@ namespace PortalsMVVM.ViewModel.MainWindow
         /// </summary>
         public static bool CloseInitiated = false;
         public Action<bool> CheckForUpdatesAction;
+        private const string UpdateFeedUrl = "https://updates.portals.example/main/current-version.xml";
+        private bool _manualUpdateCheck;
 
         private DesktopHelper dh;
 
@@ -103,7 +105,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
             if (!GlobalSettings.Instance.IsLicensed)
             {
                 MyLogger.Log("Showing Welcome Window...");
-                WelcomeWindow welcomeWindow = new WelcomeWindow();
+                View.WelcomeWindow welcomeWindow = new View.WelcomeWindow();
                 welcomeWindow.ShowDialog();
             }
         }
@@ -151,6 +153,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
 
         public ICommand RaiseAnIssueCommand { get; private set; }
         public ICommand LeaveFeedbackCommand { get; private set; }
+        public ICommand SendFeedbackCommand { get; private set; }
 
         public ICommand ShowChangeOrderWindowCommand { get; private set; }
         
@@ -203,6 +206,8 @@ namespace PortalsMVVM.ViewModel.MainWindow
             LeaveFeedbackCommand =
                 new DelegateCommand(OnLeaveFeedbackClicked);
 
+            SendFeedbackCommand = new DelegateCommand(OnSendFeedbackClicked);
+
             ShowChangeOrderWindowCommand = new DelegateCommand(OnShowChangeOrderWindowClicked);
             ExpandAllPortalsCommand = new DelegateCommand(OnExpandAllPortals);
             MinimizeAllPortalsCommand = new DelegateCommand(OnMinimizeAllPortals);
@@ -232,7 +237,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
         {
             if (GlobalSettings.Instance.IsLicensed)
             {
-                OrderChangerWindow occ = new OrderChangerWindow(this);
+                View.OrderChangerWindow occ = new View.OrderChangerWindow(this);
                 occ.ShowDialog();
             }
             else
@@ -243,12 +248,36 @@ namespace PortalsMVVM.ViewModel.MainWindow
 
         private void OnLeaveFeedbackClicked()
         {
-            Process.Start(new ProcessStartInfo("https://app-site.example/feedback"));
+            Process.Start(new ProcessStartInfo("https://app-site.example/feedback") { UseShellExecute = true });
         }
         
+        /// <summary>
+        /// Sends FeedbackTitle and FeedbackDescription under a fresh anonymous sign-in, and clears
+        /// them once sent.
+        /// </summary>
+        private async void OnSendFeedbackClicked()
+        {
+            try
+            {
+                string authKey = await AuthHandler.GetAuthKey();
+                if (authKey != null && await FeedbackHandler.SendFeedback(authKey, FeedbackTitle, FeedbackDescription))
+                {
+                    FeedbackTitle = "";
+                    FeedbackDescription = "";
+                    DialogHandler.ShowMaterialMessageBox("Thank you for your feedback!", "Feedback Sent");
+                    return;
+                }
+            }
+            catch (Exception e)
+            {
+                MyLogger.Log("Failed to send feedback: " + e.Message);
+            }
+            DialogHandler.ShowMaterialErrorBox("Failed to send feedback. Please check your internet connection.", "Feedback Error");
+        }
+
         private void OnRaiseAnIssueClicked() 
         {
-            Process.Start(new ProcessStartInfo("https://app-site.example/issues"));
+            Process.Start(new ProcessStartInfo("https://app-site.example/issues") { UseShellExecute = true });
         }
 
         /// <summary>
@@ -340,7 +369,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
         {
             if (GlobalSettings.Instance.IsLicensed)
             {
-                LayoutsWindow lw = new LayoutsWindow(this);
+                View.LayoutsWindow lw = new View.LayoutsWindow(this);
                 lw.ShowDialog();
             }
             else
@@ -350,8 +379,8 @@ namespace PortalsMVVM.ViewModel.MainWindow
         }
 
         /// <summary>
-        /// CheckForUpdatesAction is assigned from outside. Until it is set, this command only logs.
-        /// Passing true marks the check as started by the user.
+        /// CheckForUpdatesAction is assigned in the constructor (CheckForUpdates). Passing true marks
+        /// the check as started by the user.
         /// </summary>
         private void CheckForUpdatesClicked()
         {
@@ -367,7 +396,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
 
         private void DonateViaPayPal()
         {
-            Process.Start("https://www.paypal.com/donate/?hosted_button_id=YOUR_BUTTON_ID");
+            Process.Start(new ProcessStartInfo("https://www.paypal.com/donate/?hosted_button_id=YOUR_BUTTON_ID") { UseShellExecute = true });
         }
         
         /// <summary>
@@ -376,7 +405,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
         /// </summary>
         private void OnGetLicenseClicked()
         {
-            WelcomeWindow welcomeWindow = new WelcomeWindow();
+            View.WelcomeWindow welcomeWindow = new View.WelcomeWindow();
             
             welcomeWindow.ShowDialog();
 
@@ -542,6 +571,41 @@ namespace PortalsMVVM.ViewModel.MainWindow
             // ShowHideAllPortals never runs before they are created.
             dh = new DesktopHelper();
             dh.onDesktopDoubleClick += ShowHideAllPortals;
+
+            CheckForUpdatesAction(false);
+        }
+
+        /// <summary>
+        /// An automatic check (manualCheck false) waits until RemindAt and stays silent when there
+        /// is no update.
+        /// </summary>
+        private void CheckForUpdates(bool manualCheck)
+        {
+            if (!manualCheck && DateTime.Now.Ticks < GlobalSettings.Instance.RemindAt)
+                return;
+            _manualUpdateCheck = manualCheck;
+            AutoUpdater.Start(UpdateFeedUrl);
+        }
+
+        /// <summary>
+        /// With AutoUpdate on, an update is downloaded and started at once; otherwise, or when that
+        /// fails, the update window offers it.
+        /// </summary>
+        private void OnCheckForUpdate(UpdateInfoEventArgs args)
+        {
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (args.Error != null || !args.IsUpdateAvailable)
+                {
+                    if (_manualUpdateCheck)
+                        DialogHandler.ShowMaterialMessageBox(args.Error == null ? "You have the latest version." : "Failed to check for updates.\n\n" + args.Error.Message, "Check for Updates");
+                    return;
+                }
+                if (GlobalSettings.Instance.AutoUpdate && AutoUpdater.DownloadUpdate(args))
+                    System.Windows.Application.Current.Shutdown();
+                else
+                    new View.UpdateWindow(args, this).ShowDialog();
+            });
         }
 
         /// <summary>
@@ -568,8 +632,15 @@ namespace PortalsMVVM.ViewModel.MainWindow
             WindowHidden = true;
         }
         
+        /// <summary>
+        /// Closing the window only hides it, unless an exit was started.
+        /// </summary>
         private void WindowClosing(CancelEventArgs e)
         {
+            if (CloseInitiated)
+                return;
+            e.Cancel = true;
+            WindowHidden = true;
         }
         
 
@@ -805,7 +876,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
 
         /// <summary>
         /// Start-up launch is stored as a value in the current user's Run key, named after the
-        /// assembly and holding its file path. The registry is changed before the setting, so the
+        /// assembly and holding the program's exe path. The registry is changed before the setting, so the
         /// flag is recorded only after the registry call returns without throwing.
         /// </summary>
         public bool LaunchOnStartup
@@ -821,7 +892,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
                     if (value)
                     {
                         MyLogger.Log("Setting Registry key...");
-                        runKey.SetValue(assembly.GetName().Name, assembly.Location);
+                        runKey.SetValue(assembly.GetName().Name, Environment.ProcessPath);
                     }
                     else
                     {
@@ -1874,6 +1945,8 @@ namespace PortalsMVVM.ViewModel.MainWindow
             // AutoExpandMinimizeOnHover setter uses MinimizeAllPortalsCommand, so it must not run
             // before this point.
             InitializeCommands();
+            CheckForUpdatesAction = CheckForUpdates;
+            AutoUpdater.CheckForUpdateEvent += OnCheckForUpdate;
 
             //Log displays
             MyLogger.Log("Number of displays: " + Utils.GetScreens().Count);

@@ -1,6 +1,5 @@
 using PortalsMVVM.Domain;
 using PortalsMVVM.Domain.Utils;
-using PortalsMVVM.View.PortalWindow;
 using PortalsMVVM.ViewModel.MainWindow;
 using PortalsMVVM.ViewModel.PortalWindow;
 using Prism.Commands;

@@ -3,7 +3,6 @@ using PortalsMVVM.Domain;
 using PortalsMVVM.Domain.Utils;
 using PortalsMVVM.ViewModel.MainWindow;
 using PortalsMVVM.ViewModel.PortalWindow;
-using PortalsMVVM.ViewModel.WindowsAPICodePackWrapper;
 using Prism.Commands;
 using Prism.Mvvm;
 using System;

@@ -1441,6 +1441,7 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
             KeyDownCommand = new DelegateCommand<KeyEventArgs>(this.OnKeyDown);
             HidePortalCommand = new DelegateCommand(this.HidePortalClicked);
             EditCustomSortOrderCommand = new DelegateCommand(this.EditCustomSortOrderClicked);
+            CustomOrderOrderToggledCommand = new DelegateCommand(() => CustomSortOrderEnabled = !CustomSortOrderEnabled);
             EditCustomSortOrderDoneCommand = new DelegateCommand(this.EditCustomSortOrderDoneClicked);
             ShowTitleBarCommand = new DelegateCommand(this.OnShowTitleBarClicked);
             ChangeBorderThicknessCommand = new DelegateCommand(this.OnChangeBorderThicknessClicked);

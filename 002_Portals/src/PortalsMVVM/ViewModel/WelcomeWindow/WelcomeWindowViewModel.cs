@@ -58,7 +58,7 @@ namespace PortalsMVVM.ViewModel.WelcomeWindow
 
         private void OnOpenPrivacyPolicy()
         {
-            Process.Start(new ProcessStartInfo("https://developer-site.example/privacy"));
+            Process.Start(new ProcessStartInfo("https://developer-site.example/privacy") { UseShellExecute = true });
         }
 
         private void OnCloseClicked()
@@ -68,7 +68,7 @@ namespace PortalsMVVM.ViewModel.WelcomeWindow
 
         private void OnGetLicenseClicked()
         {
-            Process.Start("https://product-site.example/");
+            Process.Start(new ProcessStartInfo("https://product-site.example/") { UseShellExecute = true });
         }
 
         private void OnContinueWithoutLicenseClicked()
