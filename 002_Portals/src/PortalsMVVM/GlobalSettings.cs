@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using System.Text.Json.Serialization;
 using PortalsMVVM.Domain;
 using PortalsMVVM.Domain.Utils;
 using Prism.Mvvm;
@@ -45,18 +44,12 @@ namespace PortalsMVVM
         /// </summary>
         public static bool DebugMode { get; set; }
 
-        private ObservableCollection<PortalWindowViewModel> _portals;
-
         /// <summary>
-        /// The open portals' view models; not saved with the settings (Serializer.SavePortals
-        /// writes their portals).
+        /// The open portals' view models (Serializer.SavePortals writes their portals). A field,
+        /// so that saving the settings, which reads every property, loads no WPF type; it is
+        /// created by Serializer.RetrieveSavedPortals.
         /// </summary>
-        [JsonIgnore]
-        public ObservableCollection<PortalWindowViewModel> Portals
-        {
-            get => _portals ??= new ObservableCollection<PortalWindowViewModel>();
-            set => _portals = value;
-        }
+        public ObservableCollection<PortalWindowViewModel> Portals;
 
         /// <summary>
         /// This has no initializer, so it stays null until something assigns it.

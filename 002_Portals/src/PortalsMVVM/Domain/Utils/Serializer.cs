@@ -52,6 +52,7 @@ namespace PortalsMVVM.Domain.Utils
     /// itself to GlobalSettings.Instance.Portals, which is returned.
     /// </summary>
     public static ObservableCollection<PortalWindowViewModel> RetrieveSavedPortals() {
+      GlobalSettings.Instance.Portals ??= new ObservableCollection<PortalWindowViewModel>();
       foreach( Portal portal in RetrievePortals() )
         new PortalWindowViewModel( portal, false );
       return GlobalSettings.Instance.Portals;

@@ -21,6 +21,7 @@ using AutoUpdaterDotNET;
 using PortalsMVVM.Model;
 using System.Windows.Media.Animation;
 using PortalsMVVM.Domain;
+using PortalsMVVM.Globals;
 
 namespace PortalsMVVM.ViewModel.MainWindow
 {

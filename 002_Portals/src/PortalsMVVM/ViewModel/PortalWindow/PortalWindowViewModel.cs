@@ -2,6 +2,7 @@ using Melsatix;
 using Portals;
 using Portals.Utilities;
 using PortalsMVVM.Domain;
+using PortalsMVVM.Globals;
 using PortalsMVVM.Domain.Controls;
 using PortalsMVVM.Domain.Utils;
 using PortalsMVVM.Model;
