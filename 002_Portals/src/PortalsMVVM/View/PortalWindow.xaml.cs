@@ -1,9 +1,14 @@
 using System;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Interop;
 
 using System.Windows.Media.Animation;
+using Portals.Utilities;
 using PortalsMVVM.Domain;
+using PortalsMVVM.Domain.Shell;
 using PortalsMVVM.Domain.Utils;
 using PortalsMVVM.Model;
 using PortalsMVVM.ViewModel.PortalWindow;
@@ -137,6 +142,58 @@ namespace PortalsMVVM.View
                 viewModel.HideAction = Hide;
             if (viewModel.ShowAction == null)
                 viewModel.ShowAction = Show;
+
+            SourceInitialized += (s, e) => HwndSource.FromHwnd(new WindowInteropHelper(this).Handle).AddHook(WndProc);
+            viewModel.PropertyChanged += ViewModelPropertyChanged;
+            Closed += (s, e) => viewModel.PropertyChanged -= ViewModelPropertyChanged;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct WINDOWPOS
+        {
+            public IntPtr hwnd, hwndInsertAfter;
+            public int x, y, cx, cy;
+            public uint flags;
+        }
+
+        [DllImport("user32.dll")]
+        private static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, uint flags);
+
+        private bool sendingToBottom;
+
+        /// <summary>
+        /// The view model asks for the window's options and its place at the bottom once it has
+        /// loaded.
+        /// </summary>
+        private void ViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(viewModel.DisableMaximizeMinimizeFullScreenButtons) && viewModel.DisableMaximizeMinimizeFullScreenButtons)
+                new WindowOptions(this, false, false, false, true);
+            else if (e.PropertyName == nameof(viewModel.AlwaysOnBottom) && viewModel.AlwaysOnBottom)
+            {
+                sendingToBottom = true;
+                // 1 is HWND_BOTTOM.
+                SetWindowPos(new WindowInteropHelper(this).Handle, (IntPtr)1, 0, 0, 0, 0, (uint)(ShellValues.SWP_NOMOVE | ShellValues.SWP_NOSIZE) | ShellValues.SWP_NOACTIVATE);
+                sendingToBottom = false;
+            }
+        }
+
+        /// <summary>
+        /// While the portal stays on the bottom its z-order is kept, and while it is locked its
+        /// place and size are kept.
+        /// </summary>
+        private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
+        {
+            if (msg == ShellValues.WM_WINDOWPOSCHANGING)
+            {
+                WINDOWPOS wp = Marshal.PtrToStructure<WINDOWPOS>(lParam);
+                if (viewModel.AlwaysOnBottom && !sendingToBottom)
+                    wp.flags |= ShellValues.SWP_NOZORDER;
+                if (viewModel.IsLocked)
+                    wp.flags |= ShellValues.SWP_NOMOVE | ShellValues.SWP_NOSIZE;
+                Marshal.StructureToPtr(wp, lParam, false);
+            }
+            return IntPtr.Zero;
         }
 
         /// <summary>
