@@ -1,10 +1,13 @@
 using System;
+using System.Collections.ObjectModel;
 using PortalsMVVM.Domain;
+using PortalsMVVM.Domain.Utils;
 using Prism.Mvvm;
 using System.Text.Json;
 using System.Windows;
 using PortalsMVVM.Globals;
 using PortalsMVVM.Model;
+using PortalsMVVM.ViewModel.PortalWindow;
 
 namespace PortalsMVVM
 {
@@ -13,6 +16,41 @@ namespace PortalsMVVM
     /// </summary>
     public class GlobalSettings
     {
+        private static volatile GlobalSettings instance;
+        private static object syncRoot = new object();
+
+        /// <summary>
+        /// Loaded from the saved settings when first asked for; new defaults when none are saved.
+        /// </summary>
+        public static GlobalSettings Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    lock (syncRoot)
+                    {
+                        if (instance == null)
+                            instance = Serializer.RetrieveGlobalSettings() ?? new GlobalSettings();
+                    }
+                }
+
+                return instance;
+            }
+        }
+
+        /// <summary>
+        /// Set at start-up from the marker file; it does not load the settings.
+        /// </summary>
+        public static bool DebugMode { get; set; }
+
+        /// <summary>
+        /// The open portals' view models (Serializer.SavePortals writes their portals). A field,
+        /// so that saving the settings, which reads every property, loads no WPF type; it is
+        /// created by Serializer.RetrieveSavedPortals.
+        /// </summary>
+        public ObservableCollection<PortalWindowViewModel> Portals;
+
         /// <summary>
         /// This has no initializer, so it stays null until something assigns it.
         /// </summary>
