@@ -15,7 +15,7 @@ namespace Portals.Utils
         /// Returns true only if the value actually changed. A null setting, or one whose current
         /// value is null, is never updated, so a null value can't be replaced through this method.
         /// </summary>
-        protected bool UpdateSetting<T>(Setting<T> setting, T value, [CallerMemberName] string propertyName = null, string[] propsToNotify = null)
+        protected bool UpdateSetting<T>(Setting<T> setting, T value, [CallerMemberName] string propertyName = null, params string[] propsToNotify)
         {
             //no setting to update
             if (setting == null || setting.Value == null)

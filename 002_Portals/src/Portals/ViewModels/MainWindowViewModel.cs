@@ -323,6 +323,12 @@ namespace Portals.ViewModels
             // path is checked before a portal is created from it.
             if (string.IsNullOrWhiteSpace(path) || !Directory.Exists(path))
                 return;
+            string reason = _serviceProvider.PortalService.CanPortalBeCreatedResponse(path);
+            if (reason != "")
+            {
+                _serviceProvider.MessageBoxService.ShowError("New Portal Error", reason);
+                return;
+            }
             // The second argument is passed as true for a user-created portal.
             _serviceProvider.PortalService.CreatePortalWindow(new Portal(path), true);
         }
@@ -367,9 +373,9 @@ namespace Portals.ViewModels
                 var exe = Assembly.GetExecutingAssembly();
                 if (value)
                 {
-                    // The value is the path of the executing assembly's file, so a launch from a
-                    // different location rewrites it on the next toggle.
-                    key.SetValue(exe.GetName().Name, exe.Location);
+                    // The value is the path of the running program's .exe (the assembly itself is
+                    // a .dll), so a launch from a different location rewrites it on the next toggle.
+                    key.SetValue(exe.GetName().Name, Environment.ProcessPath);
                 }
                 else
                 {

@@ -6,6 +6,7 @@ using Portals.Services;
 using Portals.Static;
 using Portals.Utils;
 using Portals.Views;
+using Melsatix;
 using Portals.Win32;
 using Prism.Commands;
 using Prism.Ioc;

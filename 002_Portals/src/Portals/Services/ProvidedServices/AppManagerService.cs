@@ -6,6 +6,7 @@ using Portals.Views;
 using Prism.Ioc;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Input;
 using Keys = System.Windows.Forms.Keys;
@@ -18,6 +19,8 @@ namespace Portals.Services.ProvidedServices
         public bool AppLoaded{ get; set; }
 
         private HashSet<int> keysDown = new HashSet<int>();
+        // Held for the app's lifetime: a collected hook would take its delegate with it.
+        private GlobalKeyboardHook _keyboardHook;
 
         public AppManagerService(ServiceProvider serviceProvider)
         {
@@ -71,8 +74,8 @@ namespace Portals.Services.ProvidedServices
             }
 
             Log.Info("Setting up global keyboard hooks...");
-            var ghk = new GlobalKeyboardHook();
-            ghk.KeyboardPressed += OnKeyboardPressed;
+            _keyboardHook = new GlobalKeyboardHook();
+            _keyboardHook.KeyboardPressed += OnKeyboardPressed;
 
             if (_serviceProvider.PortalService.Portals.Count <= 0)
                 mainWindow.Show();

@@ -83,7 +83,12 @@ namespace Portals.Services.ProvidedServices
                 else if(matchedSetup.AssociatedLayoutGuid != null && !matchedSetup.AutoApplyLayout)
                 {
                     if(_serviceProvider.SettingsService.AppSettings.PromptToChangeLayoutOnDisplayChange.Value)
-                        _serviceProvider.MessageBoxService.ShowYesNo("Display Change Detected", $"Portals detected a display change and found a matching Setup:\n\nName: {matchedSetup.Name}\nAssociated Layout: {_serviceProvider.LayoutService.FindById(matchedSetup.AssociatedLayoutGuid)?.Name}\n\nDo you want to apply it?", null, null);
+                        _serviceProvider.MessageBoxService.ShowYesNo("Display Change Detected", $"Portals detected a display change and found a matching Setup:\n\nName: {matchedSetup.Name}\nAssociated Layout: {_serviceProvider.LayoutService.FindById(matchedSetup.AssociatedLayoutGuid)?.Name}\n\nDo you want to apply it?", () =>
+                        {
+                            Layout layout = _serviceProvider.LayoutService.FindById(matchedSetup.AssociatedLayoutGuid);
+                            if (layout != null)
+                                _serviceProvider.LayoutService.ApplyLayout(layout, false);
+                        }, null);
                 }
                 else
                 {

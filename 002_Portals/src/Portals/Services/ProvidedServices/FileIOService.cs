@@ -1,4 +1,5 @@
 using Microsoft.VisualBasic;
+using Melsatix;
 using Portals.Win32;
 using Portals.Win32.Enums;
 using Portals.Win32.PInvoke;

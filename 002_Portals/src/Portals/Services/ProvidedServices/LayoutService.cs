@@ -41,7 +41,8 @@ namespace Portals.Services.ProvidedServices
                         portal.ClosePortal(false);
                     }
 
-                    foreach (Portal portal in layout.Portals)
+                    // The live portals get a copy, so using them leaves the saved layout as it is.
+                    foreach (Portal portal in _serviceProvider.SerializerService.DeepCopy(layout.Portals))
                     {
                         _serviceProvider.PortalService.CreatePortalWindow(portal, true);
                     }

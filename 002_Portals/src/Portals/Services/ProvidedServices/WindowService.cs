@@ -57,6 +57,15 @@ public class WindowService
         Win32.PInvoke.User32.SetWindowLongPtr(new(w, windowHelper.Handle), GWL_EXSTYLE, new(windowLong));
     }
 
+    /// <summary>
+    /// Show desktop (Win+D) leaves the windows that the desktop window (Progman) owns on screen,
+    /// so the portal is handed to it as its owner. Call once the window has its handle.
+    /// </summary>
+    public void DisableShowDesktop(Window w)
+    {
+        User32.SetWindowLongPtr(new(w, new WindowInteropHelper(w).Handle), GWL_HWNDPARENT, User32.FindWindow("Progman", null));
+    }
+
     private IntPtr WndProc(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
     {
         PresentationSource source = HwndSource.FromHwnd(hWnd);
