@@ -1,9 +1,10 @@
 using Portals.Controls;
-using Portals.Models;
 using Portals.ViewModels;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
 using MaterialDesignThemes.Wpf;
 
 namespace Portals.Views
@@ -30,7 +31,29 @@ namespace Portals.Views
                 // works while a mouse button is down.
                 pwvModel.DragMoveWindow += DragMove;
                 pwvModel.Close += Close;
+                pwvModel.PropertyChanged += (sender, args) =>
+                {
+                    if (args.PropertyName == nameof(PortalWindowViewModel.IsExpanded))
+                    {
+                        AnimateExpandMinimize(pwvModel);
+                    }
+                };
             }
+        }
+
+        /// <summary>
+        /// Scales the content in or out along the header's axis, over the portal's animation
+        /// duration (seconds) with the ease named by its key in AnimationEases; with animations
+        /// off it jumps.
+        /// </summary>
+        private void AnimateExpandMinimize(PortalWindowViewModel vm)
+        {
+            bool sideways = vm.HeaderDock == Dock.Left || vm.HeaderDock == Dock.Right;
+            ContentScale.BeginAnimation(sideways ? ScaleTransform.ScaleYProperty : ScaleTransform.ScaleXProperty, null);
+            Static.Resources.AnimationEases.TryGetValue(vm.ExpandMinimizeAnimationEase ?? "", out IEasingFunction ease);
+            var duration = TimeSpan.FromSeconds(vm.EnableAnimations ? vm.ExpandMinimizeAnimationDuration : 0);
+            ContentScale.BeginAnimation(sideways ? ScaleTransform.ScaleXProperty : ScaleTransform.ScaleYProperty,
+                new DoubleAnimation(vm.IsExpanded ? 1 : 0, duration) { EasingFunction = ease });
         }
 
         protected override void OnSourceInitialized(EventArgs e)
