@@ -2,6 +2,7 @@ using Melsatix;
 using Portals;
 using Portals.Utilities;
 using PortalsMVVM.Domain;
+using PortalsMVVM.Globals;
 using PortalsMVVM.Domain.Controls;
 using PortalsMVVM.Domain.Utils;
 using PortalsMVVM.Model;
@@ -1441,6 +1442,7 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
             KeyDownCommand = new DelegateCommand<KeyEventArgs>(this.OnKeyDown);
             HidePortalCommand = new DelegateCommand(this.HidePortalClicked);
             EditCustomSortOrderCommand = new DelegateCommand(this.EditCustomSortOrderClicked);
+            CustomOrderOrderToggledCommand = new DelegateCommand(() => CustomSortOrderEnabled = !CustomSortOrderEnabled);
             EditCustomSortOrderDoneCommand = new DelegateCommand(this.EditCustomSortOrderDoneClicked);
             ShowTitleBarCommand = new DelegateCommand(this.OnShowTitleBarClicked);
             ChangeBorderThicknessCommand = new DelegateCommand(this.OnChangeBorderThicknessClicked);
