@@ -80,7 +80,9 @@ namespace Microsoft.Xaml.Behaviors
             if (_source == null || string.IsNullOrEmpty(EventName)) return;
             _event = _source.GetType().GetEvent(EventName)
                 ?? throw new ArgumentException($"{_source.GetType().Name} has no event named {EventName}.");
-            _handler = Delegate.CreateDelegate(_event.EventHandlerType, this, typeof(EventTrigger).GetMethod(nameof(OnEvent), BindingFlags.NonPublic | BindingFlags.Instance));
+            // Property-change events (IsVisibleChanged, ...) carry a struct, not EventArgs.
+            string handler = _event.EventHandlerType == typeof(DependencyPropertyChangedEventHandler) ? nameof(OnPropertyEvent) : nameof(OnEvent);
+            _handler = Delegate.CreateDelegate(_event.EventHandlerType, this, typeof(EventTrigger).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance));
             _event.AddEventHandler(_hooked = _source, _handler);
         }
 
@@ -88,6 +90,8 @@ namespace Microsoft.Xaml.Behaviors
         {
             foreach (InvokeCommandAction action in Actions) action.Invoke(args);
         }
+
+        private void OnPropertyEvent(object sender, DependencyPropertyChangedEventArgs args) => OnEvent(sender, EventArgs.Empty);
 
         protected override Freezable CreateInstanceCore() => new EventTrigger();
     }
