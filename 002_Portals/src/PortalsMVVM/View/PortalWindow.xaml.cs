@@ -132,6 +132,10 @@ namespace PortalsMVVM.View
             // Attach Display Settings Change Handlers (in case of changed or added monitors)
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += DisplaySettingsChanged;
 
+            SourceInitialized += (s, e) => HwndSource.FromHwnd(new WindowInteropHelper(this).Handle).AddHook(WndProc);
+            viewModel.PropertyChanged += ViewModelPropertyChanged;
+            Closed += (s, e) => viewModel.PropertyChanged -= ViewModelPropertyChanged;
+
             InitializeComponent();
 
             // Filled only when empty, so a view model that already carries these actions keeps
@@ -142,10 +146,6 @@ namespace PortalsMVVM.View
                 viewModel.HideAction = Hide;
             if (viewModel.ShowAction == null)
                 viewModel.ShowAction = Show;
-
-            SourceInitialized += (s, e) => HwndSource.FromHwnd(new WindowInteropHelper(this).Handle).AddHook(WndProc);
-            viewModel.PropertyChanged += ViewModelPropertyChanged;
-            Closed += (s, e) => viewModel.PropertyChanged -= ViewModelPropertyChanged;
         }
 
         [StructLayout(LayoutKind.Sequential)]
