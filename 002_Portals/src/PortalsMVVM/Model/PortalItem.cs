@@ -12,8 +12,6 @@ namespace PortalsMVVM.Model
   /// </summary>
   public class PortalItem
   {
-    private ImageSource _icon;
-
     public PortalItem() { }
 
     public PortalItem( string path, bool isDirectory ) {
@@ -47,7 +45,10 @@ namespace PortalsMVVM.Model
     public DateTime CreationDate => File.GetCreationTime( FullPath );
     [JsonIgnore]
     public double FileSize => IsDirectory ? 0 : new FileInfo( FullPath ).Length;
+    /// <summary>
+    /// Extracted on each read, so raising Icon again picks up a changed retrieval method.
+    /// </summary>
     [JsonIgnore]
-    public ImageSource Icon => _icon ??= FileHandler.ExtractIcon( FullPath, IsDirectory );
+    public ImageSource Icon => FileHandler.ExtractIcon( FullPath, IsDirectory );
   }
 }
