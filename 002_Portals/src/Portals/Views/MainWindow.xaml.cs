@@ -25,7 +25,7 @@ namespace Portals.Views
             _trayIcon.ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip();
             _trayIcon.ContextMenuStrip.Items.Add(Properties.Resources.Open, null, (s, e) => viewModel.ShowWindowCommand.Execute(this));
             _trayIcon.ContextMenuStrip.Items.Add(Properties.Resources.Exit, null, (s, e) => viewModel.ExitApplicaionCommand.Execute());
-            Closed += (s, e) => _trayIcon.Dispose();
+            Application.Current.Exit += (s, e) => _trayIcon.Dispose();
         }
 
         /// <summary>
