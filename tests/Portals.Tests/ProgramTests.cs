@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Portals.Model;
+using Portals.Services.ProvidedServices;
 using Xunit;
 
 namespace Portals.Tests
@@ -52,6 +54,84 @@ namespace Portals.Tests
                 var pair = Setup(Monitor("A", 0, 1920, true), Monitor("B", 1920, 2560));
 
                 Assert.False(twins.Equals(pair));
+            }
+        }
+
+        /// <summary>
+        /// Points the user's local application data at a fresh folder for each test (XDG_DATA_HOME on
+        /// Linux, LOCALAPPDATA on Windows), so nothing is stored at first.
+        /// </summary>
+        [Collection("Local application data")]
+        public class SerializerServiceTests : IDisposable
+        {
+            private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            private readonly string _xdgBefore = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            private readonly string _localBefore = Environment.GetEnvironmentVariable("LOCALAPPDATA");
+            private readonly SerializerService _serializer = new SerializerService(null);
+
+            public SerializerServiceTests()
+            {
+                // The folder has to exist: GetFolderPath gives "" for a missing one.
+                Directory.CreateDirectory(_folder);
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", _folder);
+                Environment.SetEnvironmentVariable("LOCALAPPDATA", _folder);
+            }
+
+            public void Dispose()
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", _xdgBefore);
+                Environment.SetEnvironmentVariable("LOCALAPPDATA", _localBefore);
+                if (Directory.Exists(_folder))
+                    Directory.Delete(_folder, true);
+            }
+
+            [Fact]
+            public void NothingStoredGivesNullsAndEmptyLists()
+            {
+                Assert.Null(_serializer.RetrieveLicense());
+                Assert.Null(_serializer.RetrieveAppSettings());
+                Assert.Null(_serializer.RetrievePortals());
+                Assert.Empty(_serializer.RetrieveLayouts());
+                Assert.Empty(_serializer.RetrieveDisplaySetups());
+            }
+
+            [Fact]
+            public void DisplaySetupsComeBackAsSavedButNotActive()
+            {
+                var home = new DisplaySetup("Home", new List<Display> { Monitor("A", 0, 1920, true), Monitor("B", 1920, 2560) }, "layout-id", true) { IsActive = true };
+
+                _serializer.SaveDisplaySetups(new List<DisplaySetup> { home });
+                var stored = Assert.Single(_serializer.RetrieveDisplaySetups());
+
+                Assert.Equal(("Home", "layout-id", true), (stored.Name, stored.AssociatedLayoutGuid, stored.AutoApplyLayout));
+                Assert.True(stored.Equals(home));
+                Assert.False(stored.IsActive);
+                Assert.True(File.Exists(Path.Combine(_folder, "Portals", "displaysetups.xml")));
+            }
+
+            [Fact]
+            public void TheLicenseComesBackAsSaved()
+            {
+                _serializer.SaveLicense(new License { IsLicensed = true, LicenseKey = "KEY-1234" });
+                var stored = _serializer.RetrieveLicense();
+
+                Assert.True(stored.IsLicensed);
+                Assert.Equal("KEY-1234", stored.LicenseKey);
+            }
+        }
+
+        public class LayoutServiceTests
+        {
+            [Fact]
+            public void FindByIdGivesTheLayoutWithThatIdOrNull()
+            {
+                var layouts = new LayoutService(null);
+                var work = new Layout("Work", new List<Portal>());
+                layouts.Layouts.Add(new Layout("Home", new List<Portal>()));
+                layouts.Layouts.Add(work);
+
+                Assert.Same(work, layouts.FindById(work.Id));
+                Assert.Null(layouts.FindById(Guid.NewGuid().ToString()));
             }
         }
     }
