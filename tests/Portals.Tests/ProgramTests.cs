@@ -58,15 +58,14 @@ namespace Portals.Tests
         }
 
         /// <summary>
-        /// Points the user's local application data at a fresh folder for each test (XDG_DATA_HOME on
-        /// Linux, LOCALAPPDATA on Windows), so nothing is stored at first.
+        /// Points the user's local application data at a fresh folder for each test (through
+        /// XDG_DATA_HOME, which .NET follows on Linux), so nothing is stored at first.
         /// </summary>
         [Collection("Local application data")]
         public class SerializerServiceTests : IDisposable
         {
             private readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             private readonly string _xdgBefore = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-            private readonly string _localBefore = Environment.GetEnvironmentVariable("LOCALAPPDATA");
             private readonly SerializerService _serializer = new SerializerService(null);
 
             public SerializerServiceTests()
@@ -74,13 +73,11 @@ namespace Portals.Tests
                 // The folder has to exist: GetFolderPath gives "" for a missing one.
                 Directory.CreateDirectory(_folder);
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", _folder);
-                Environment.SetEnvironmentVariable("LOCALAPPDATA", _folder);
             }
 
             public void Dispose()
             {
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", _xdgBefore);
-                Environment.SetEnvironmentVariable("LOCALAPPDATA", _localBefore);
                 if (Directory.Exists(_folder))
                     Directory.Delete(_folder, true);
             }
