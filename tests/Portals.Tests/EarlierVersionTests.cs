@@ -15,6 +15,7 @@ namespace Portals.Tests
     /// </summary>
     public class EarlierVersionTests
     {
+        [Collection("Local application data")]
         public class SerializerTests
         {
             [Fact]

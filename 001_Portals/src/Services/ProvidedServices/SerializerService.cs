@@ -2,9 +2,11 @@ using Microsoft.Win32;
 using Portals.Model;
 using Portals.Static;
 using Portals.Utils;
+using Portals.Utils.LegacyImporter;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows;
 using System.Xml.Serialization;
 
@@ -69,8 +71,29 @@ namespace Portals.Services.ProvidedServices {
 
         public void SaveAppSettings(AppSettings appSettings) => Write(appSettings, "settings.xml");
 
+        /// <summary>
+        /// On a first start, with none of this program's files stored yet, the earlier version's
+        /// settings, licence and portals are imported when it left any.
+        /// </summary>
         public AppSettings RetrieveAppSettings() {
-            return Read<AppSettings>("settings.xml");
+            AppSettings settings = Read<AppSettings>("settings.xml");
+            if (settings != null || new[] { "portals.xml", "license.xml" }.Any(f => File.Exists(Path.Combine(SaveFolder, f))))
+                return settings;
+            PortalsMVVM.GlobalSettings oldSettings = PortalsMVVM.Domain.Utils.Serializer.RetrieveGlobalSettings();
+            return oldSettings == null ? null : ImportEarlierVersion(oldSettings);
+        }
+
+        /// <summary>
+        /// Converts the earlier version's settings and portals and stores them in this program's own
+        /// files, so the import happens once.
+        /// </summary>
+        private AppSettings ImportEarlierVersion(PortalsMVVM.GlobalSettings oldSettings) {
+            License license = new License();
+            AppSettings settings = Converter.OldStyleAppSettingsToNewStyle(oldSettings, license);
+            SaveLicense(license);
+            SavePortals(PortalsMVVM.Domain.Utils.Serializer.RetrievePortals().Select(p => Converter.OldStylePortalToNewStyle(p, oldSettings)).ToList());
+            SaveAppSettings(settings);
+            return settings;
         }
 
         public void SavePortals(List<Portals.Model.Portal> portals) => Write(portals, "portals.xml");
