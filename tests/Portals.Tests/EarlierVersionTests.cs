@@ -3,6 +3,7 @@ using System.IO;
 using Melsatix;
 using Portals.Utilities;
 using PortalsMVVM;
+using PortalsMVVM.Domain;
 using PortalsMVVM.Domain.Utils;
 using PortalsMVVM.Globals;
 using Xunit;
@@ -106,6 +107,19 @@ namespace Portals.Tests
                 Assert.Equal("b", FileHandler.GetFolderName(@"C:\a\b"));
                 Assert.Equal("b", FileHandler.GetFolderName("/a/b"));
                 Assert.Equal("", FileHandler.GetFolderName(@"C:\a\"));
+            }
+        }
+
+        public class MyLoggerTests
+        {
+            // The main window's "close selected portal" logs its parameter before it returns on
+            // null (nothing selected), so logging null must not throw.
+            [Fact]
+            public void LoggingANullObjectDoesNotThrow()
+            {
+                MyLogger.LogFileDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + Path.DirectorySeparatorChar;
+                Assert.Null(Record.Exception(() => MyLogger.Log((object)null)));
+                Directory.Delete(MyLogger.LogFileDir, true);
             }
         }
 

@@ -15,7 +15,7 @@ namespace PortalsMVVM.Domain
 
         static public void Log(object logObject)
         {
-            Log(logObject.ToString());
+            Log(logObject?.ToString());
         }
 
         static public void Log(string message) {
