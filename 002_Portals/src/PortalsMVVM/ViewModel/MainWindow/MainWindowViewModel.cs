@@ -602,7 +602,16 @@ namespace PortalsMVVM.ViewModel.MainWindow
                         DialogHandler.ShowMaterialMessageBox(args.Error == null ? "You have the latest version." : "Failed to check for updates.\n\n" + args.Error.Message, "Check for Updates");
                     return;
                 }
-                if (GlobalSettings.Instance.AutoUpdate && AutoUpdater.DownloadUpdate(args))
+                bool updating = false;
+                try
+                {
+                    updating = GlobalSettings.Instance.AutoUpdate && AutoUpdater.DownloadUpdate(args);
+                }
+                catch (Exception e)
+                {
+                    MyLogger.Log("Automatic update failed: " + e.Message);
+                }
+                if (updating)
                     System.Windows.Application.Current.Shutdown();
                 else
                     new View.UpdateWindow(args, this).ShowDialog();
