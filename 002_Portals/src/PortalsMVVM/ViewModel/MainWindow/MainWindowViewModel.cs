@@ -74,7 +74,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
             }
 
             //If this function is being called during initialization, create a portal here
-            if (SingleInstanceManager.StartUpCommandLine != null)
+            if (IsInitializing && SingleInstanceManager.StartUpCommandLine != null)
             {
                 if (SingleInstanceManager.StartUpCommandLine.Equals("NEW"))
                 {
