@@ -86,8 +86,6 @@ namespace Portals.Services.ProvidedServices
             {
                 _serviceProvider.SettingsService.License = license;
                 _serviceProvider.SerializerService.SaveLicense(license);
-                if (mainWindow.DataContext is MainWindowViewModel vm)
-                    vm.NotifyAll();
 
                 _serviceProvider.LicenseService.CheckLicense(_serviceProvider.SettingsService.License.LicenseKey).ContinueWith(task => 
                 {
@@ -103,6 +101,9 @@ namespace Portals.Services.ProvidedServices
                     }
                 });
             }
+            // The main window was built before the settings and licence were read: it shows them now.
+            if (mainWindow.DataContext is MainWindowViewModel vm)
+                vm.NotifyAll();
 
             Log.Info("Starting update check...");
             if (DateTime.Now.Ticks >= _serviceProvider.SettingsService.AppSettings.RemindAt.Value)
