@@ -19,7 +19,7 @@ namespace Portals.Services.ProvidedServices
 
         public void ApplyLayout(Layout layout, bool prompt = true)
         {
-            bool confirmed = true;
+            bool confirmed = !prompt;
             if (prompt)
             {
                 _serviceProvider.MessageBoxService.ShowYesNo("Are you sure?", $"Apply layout: {layout.Name}?\n\nIf the current layout is not saved, it will be lost.", yesCommand: () =>
