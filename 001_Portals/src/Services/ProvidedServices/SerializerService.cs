@@ -90,7 +90,10 @@ namespace Portals.Services.ProvidedServices {
         private AppSettings ImportEarlierVersion(PortalsMVVM.GlobalSettings oldSettings) {
             License license = new License();
             AppSettings settings = Converter.OldStyleAppSettingsToNewStyle(oldSettings, license);
-            SaveLicense(license);
+            // An earlier version that was never licensed leaves no key: storing that empty licence
+            // would have every later start check it and report it invalid.
+            if (!string.IsNullOrEmpty(license.LicenseKey))
+                SaveLicense(license);
             SavePortals(PortalsMVVM.Domain.Utils.Serializer.RetrievePortals().Select(p => Converter.OldStylePortalToNewStyle(p, oldSettings)).ToList());
             SaveAppSettings(settings);
             return settings;
