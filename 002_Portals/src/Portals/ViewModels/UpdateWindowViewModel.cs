@@ -70,6 +70,7 @@ namespace Portals.ViewModels
             set
             {
                 UpdateSetting(_serviceProvider.SettingsService.AppSettings.AutoUpdate, value);
+                _serviceProvider.SerializerService.SaveAppSettings(_serviceProvider.SettingsService.AppSettings);
                 AutoUpdateValueChangedCommand?.Execute();
             }
         }
@@ -119,6 +120,8 @@ namespace Portals.ViewModels
             // RemindAt is an absolute time in ticks. For example, now plus the 1hr option gives
             // Now.Ticks + 36,000,000,000.
             _serviceProvider.SettingsService.AppSettings.RemindAt.Value = DateTime.Now.Ticks + RemindMeLaterSelectedValue;
+            // Stored at once: only the next start reads it, and nothing else may save the settings before then.
+            _serviceProvider.SerializerService.SaveAppSettings(_serviceProvider.SettingsService.AppSettings);
             CloseAction?.Invoke();
         }
     }
