@@ -6,6 +6,7 @@
 // dragged IDataObject.
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -92,11 +93,11 @@ namespace GongSolutions.Wpf.DragDrop
         public DragDropEffects Effects { get; set; } = DragDropEffects.None;
     }
 
-    /// <summary>Moves the dragged item to the insert position within the target's bound list.</summary>
+    /// <summary>Moves the dragged item to the insert position within the target's bound list, or the list under its bound view.</summary>
     internal class DefaultDropHandler : IDropTarget
     {
-        private static IList TargetList(IDropInfo dropInfo) =>
-            dropInfo.VisualTarget is ItemsControl ic ? ic.ItemsSource as IList ?? (ic.ItemsSource == null ? ic.Items : null) : null;
+        private static IList TargetList(IDropInfo dropInfo) => dropInfo.VisualTarget is ItemsControl ic
+            ? (ic.ItemsSource is ICollectionView view ? view.SourceCollection : ic.ItemsSource) as IList ?? (ic.ItemsSource == null ? ic.Items : null) : null;
 
         public void DragOver(IDropInfo dropInfo)
         {
