@@ -2313,6 +2313,7 @@ namespace Portals.ViewModels
                     if (_serviceProvider.FileIOService.RenameItem(ThisPortal.PortalPath.Value, newPath))
                     {
                         ThisPortal.PortalPath.Value = newPath;
+                        PopulatePortal();
                         NotifyPropertyChanged(nameof(Title));
                     }
                 }
