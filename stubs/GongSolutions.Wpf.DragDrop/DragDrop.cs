@@ -9,6 +9,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Markup;
@@ -207,6 +208,9 @@ namespace GongSolutions.Wpf.DragDrop
 
         private static void OnMouseDown(object sender, MouseButtonEventArgs e)
         {
+            // A press in a text box within an item (a rename box) selects text, not a drag.
+            for (var d = e.OriginalSource as DependencyObject; d != null && d != sender; d = d is Visual ? VisualTreeHelper.GetParent(d) : LogicalTreeHelper.GetParent(d))
+                if (d is TextBoxBase) return;
             if (e.ChangedButton != MouseButton.Left) return;
             var source = (UIElement)sender;
             DragInfo info = GetDragInfoBuilder(source)?.CreateDragInfo(sender, e.OriginalSource, e.ChangedButton, e.GetPosition)
