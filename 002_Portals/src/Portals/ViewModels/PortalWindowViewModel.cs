@@ -133,8 +133,9 @@ namespace Portals.ViewModels
         public DelegateCommand ReconnectPortalCommand => _reconnectPortalCommand ?? (_reconnectPortalCommand = new DelegateCommand(ExecuteReconnectPortalCommand));
 
         /// <summary>
-        /// The portal is re-pointed only when the chosen folder exists. The list is then rebuilt
-        /// and the title refreshed before the error flag is cleared.
+        /// The portal is re-pointed only when the chosen folder exists. The set-up then runs again,
+        /// so the folder watcher follows the new folder (it starts only on a folder that exists),
+        /// the list is rebuilt and the title refreshed before the error flag is cleared.
         /// </summary>
         void ExecuteReconnectPortalCommand()
         {
@@ -146,7 +147,7 @@ namespace Portals.ViewModels
             {
                 ThisPortal.PortalPath.Value = selectedFolderPath;
 
-                PopulatePortal();
+                Initialize(_thisWindow);
                 
                 NotifyPropertyChanged(nameof(Title));
                 IsError = false;
