@@ -1996,9 +1996,10 @@ namespace Portals.ViewModels
             {
                 if (!visibleItems.Contains(fullPath))
                 {
-                    // Items are created through the container factory. Whether a path is a
-                    // directory comes from its attributes.
-                    var pivm = ContainerLocator.Container.Resolve<Func<PortalItem, PortalWindowViewModel, PortalItemViewModel>>()(new PortalItem(fullPath, File.GetAttributes(fullPath).HasFlag(FileAttributes.Directory)), this);
+                    // Items are created through the container factory. A path gone since the
+                    // listing (a short-lived temp file) reads as a file; the watcher's next event
+                    // removes it.
+                    var pivm = ContainerLocator.Container.Resolve<Func<PortalItem, PortalWindowViewModel, PortalItemViewModel>>()(new PortalItem(fullPath, Directory.Exists(fullPath)), this);
                     if (!pivm.IsSystem || ShowSystemFiles)
                     {
                         if (!pivm.IsHidden || ShowHiddenFilesAndFolders)
