@@ -6,8 +6,10 @@
 // dragged IDataObject.
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Markup;
@@ -92,11 +94,11 @@ namespace GongSolutions.Wpf.DragDrop
         public DragDropEffects Effects { get; set; } = DragDropEffects.None;
     }
 
-    /// <summary>Moves the dragged item to the insert position within the target's bound list.</summary>
+    /// <summary>Moves the dragged item to the insert position within the target's bound list, or the list under its bound view.</summary>
     internal class DefaultDropHandler : IDropTarget
     {
-        private static IList TargetList(IDropInfo dropInfo) =>
-            dropInfo.VisualTarget is ItemsControl ic ? ic.ItemsSource as IList ?? (ic.ItemsSource == null ? ic.Items : null) : null;
+        private static IList TargetList(IDropInfo dropInfo) => dropInfo.VisualTarget is ItemsControl ic
+            ? (ic.ItemsSource is ICollectionView view ? view.SourceCollection : ic.ItemsSource) as IList ?? (ic.ItemsSource == null ? ic.Items : null) : null;
 
         public void DragOver(IDropInfo dropInfo)
         {
@@ -206,6 +208,9 @@ namespace GongSolutions.Wpf.DragDrop
 
         private static void OnMouseDown(object sender, MouseButtonEventArgs e)
         {
+            // A press in a text box within an item (a rename box) selects text, not a drag.
+            for (var d = e.OriginalSource as DependencyObject; d != null && d != sender; d = d is Visual ? VisualTreeHelper.GetParent(d) : LogicalTreeHelper.GetParent(d))
+                if (d is TextBoxBase) return;
             if (e.ChangedButton != MouseButton.Left) return;
             var source = (UIElement)sender;
             DragInfo info = GetDragInfoBuilder(source)?.CreateDragInfo(sender, e.OriginalSource, e.ChangedButton, e.GetPosition)

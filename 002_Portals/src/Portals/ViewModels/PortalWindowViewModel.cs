@@ -133,8 +133,9 @@ namespace Portals.ViewModels
         public DelegateCommand ReconnectPortalCommand => _reconnectPortalCommand ?? (_reconnectPortalCommand = new DelegateCommand(ExecuteReconnectPortalCommand));
 
         /// <summary>
-        /// The portal is re-pointed only when the chosen folder exists. The list is then rebuilt
-        /// and the title refreshed before the error flag is cleared.
+        /// The portal is re-pointed only when the chosen folder exists. The set-up then runs again,
+        /// so the folder watcher follows the new folder (it starts only on a folder that exists),
+        /// the list is rebuilt and the title refreshed before the error flag is cleared.
         /// </summary>
         void ExecuteReconnectPortalCommand()
         {
@@ -146,7 +147,7 @@ namespace Portals.ViewModels
             {
                 ThisPortal.PortalPath.Value = selectedFolderPath;
 
-                PopulatePortal();
+                Initialize(_thisWindow);
                 
                 NotifyPropertyChanged(nameof(Title));
                 IsError = false;
@@ -1995,9 +1996,10 @@ namespace Portals.ViewModels
             {
                 if (!visibleItems.Contains(fullPath))
                 {
-                    // Items are created through the container factory. Whether a path is a
-                    // directory comes from its attributes.
-                    var pivm = ContainerLocator.Container.Resolve<Func<PortalItem, PortalWindowViewModel, PortalItemViewModel>>()(new PortalItem(fullPath, File.GetAttributes(fullPath).HasFlag(FileAttributes.Directory)), this);
+                    // Items are created through the container factory. A path gone since the
+                    // listing (a short-lived temp file) reads as a file; the watcher's next event
+                    // removes it.
+                    var pivm = ContainerLocator.Container.Resolve<Func<PortalItem, PortalWindowViewModel, PortalItemViewModel>>()(new PortalItem(fullPath, Directory.Exists(fullPath)), this);
                     if (!pivm.IsSystem || ShowSystemFiles)
                     {
                         if (!pivm.IsHidden || ShowHiddenFilesAndFolders)
@@ -2313,6 +2315,7 @@ namespace Portals.ViewModels
                     if (_serviceProvider.FileIOService.RenameItem(ThisPortal.PortalPath.Value, newPath))
                     {
                         ThisPortal.PortalPath.Value = newPath;
+                        PopulatePortal();
                         NotifyPropertyChanged(nameof(Title));
                     }
                 }
