@@ -1987,6 +1987,12 @@ namespace Portals.ViewModels
             var fullPathsInPortal = new List<string>();
             fullPathsInPortal.AddRange(Directory.GetFiles(ThisPortal.PortalPath.Value));
             fullPathsInPortal.AddRange(Directory.GetDirectories(ThisPortal.PortalPath.Value));
+            if (CustomSortOrderEnabled)
+            {
+                // Items of the saved custom order come first, in that order; new ones follow.
+                var customOrder = ThisPortal.CustomSortOrder.Value.Select(item => item.FullPath).ToList();
+                fullPathsInPortal = fullPathsInPortal.OrderBy(path => customOrder.Contains(path) ? customOrder.IndexOf(path) : int.MaxValue).ToList();
+            }
             
             // Snapshot taken before any adds, so the presence check below compares against the
             // list as it was.
@@ -2440,6 +2446,8 @@ namespace Portals.ViewModels
             }
 
             DragDrop.DefaultDropHandler.Drop(dropInfo);
+            // The portal keeps the new order, so it is saved with it and restored on the next start.
+            ThisPortal.CustomSortOrder.Value = Items.Select(pivm => pivm.ThisItem).ToList();
         }
 
         #endregion
