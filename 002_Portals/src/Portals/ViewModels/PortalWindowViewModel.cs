@@ -2073,12 +2073,12 @@ namespace Portals.ViewModels
         }
 
         /// <summary>
-        /// confirmed starts true, so with no prompt the portal always closes. With a prompt, only
-        /// the "no" callback clears it.
+        /// With no prompt the portal always closes. With a prompt, only Yes closes it: closing the
+        /// question without an answer keeps the portal.
         /// </summary>
         public void ClosePortal(bool prompt = true)
         {
-            bool confirmed = true;
+            bool confirmed = !prompt;
             if (prompt)
             {
                 _serviceProvider.MessageBoxService.ShowYesNo("Are you sure?", "Are you sure you want to close this portal?\nNo files will be deleted.", () =>
