@@ -22,7 +22,7 @@ namespace Portals.Services
     /// for each key event on the thread that created it, which needs a message loop. The owner
     /// keeps the instance alive: the delegate handed to Windows lives in a field of it.
     /// </summary>
-    public class GlobalKeyboardHook : IDisposable
+    public class GlobalKeyboardHook
     {
         public enum KeyboardState
         {
@@ -63,15 +63,6 @@ namespace Portals.Services
                 KeyboardPressed?.Invoke(this, new GlobalKeyboardHookEventArgs(Marshal.PtrToStructure<LowLevelKeyboardInputEvent>(lParam), (KeyboardState)wParam.ToInt32()));
             // The key always goes on to the next hook and the focused window.
             return User32.CallNextHookEx(IntPtr.Zero, nCode, wParam, lParam);
-        }
-
-        public void Dispose()
-        {
-            if (_hookHandle != IntPtr.Zero)
-            {
-                User32.UnhookWindowsHookEx(_hookHandle);
-                _hookHandle = IntPtr.Zero;
-            }
         }
     }
 }
