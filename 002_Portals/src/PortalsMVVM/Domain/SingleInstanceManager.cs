@@ -48,6 +48,13 @@ namespace PortalsMVVM.Domain
         {
             MyLogger.Log("Trying to start another instance of Portals but it was already running...");
             base.OnStartupNextInstance(eventArgs);
+            // This runs on the single-instance pipe's thread; the window and portal work belongs
+            // on the app's dispatcher.
+            _application.Dispatcher.Invoke(() => StartupNextInstance(eventArgs));
+        }
+
+        private void StartupNextInstance(Microsoft.VisualBasic.ApplicationServices.StartupNextInstanceEventArgs eventArgs)
+        {
             try
             {
                 _commandLine = eventArgs.CommandLine;

@@ -38,9 +38,10 @@ namespace PortalsMVVM.Model
         public string TitleBarForegroundColor { get; set; } = Colors.White.ToString();
         public double TitleBarTransparency { get; set; } = 1;
         /// <summary>
-        /// IconSize, CornerRadius and BorderThickness have no initializer, so they start at 0.
+        /// IconSize starts at the "Medium" size of MyDictionaries.IconSizes. CornerRadius and
+        /// BorderThickness have no initializer, so they start at 0.
         /// </summary>
-        public int IconSize { get; set; }
+        public int IconSize { get; set; } = 50;
         public string ContentAreaColor { get; set; } = "#2c3e50";
         public string ContentAreaForegroundColor { get; set; } = Colors.White.ToString();
         public double ContentAreaTransparency { get; set; } = .5;

@@ -11,7 +11,11 @@ namespace PortalsMVVM.Domain.Utils
             if (ValidateNewPortal(viewModel.PortalPath, false))
             {
                 PortalWindow window = new PortalWindow(viewModel);
+                // Show() makes the window visible through its two-way binding, so a portal saved
+                // hidden is hidden again after it.
+                bool isVisible = viewModel.IsVisible;
                 window.Show();
+                viewModel.IsVisible = isVisible;
             }
         }
 

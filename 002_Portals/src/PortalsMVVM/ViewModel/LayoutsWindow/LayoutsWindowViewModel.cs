@@ -56,15 +56,15 @@ namespace PortalsMVVM.ViewModel.LayoutsWindow
         {
             if (layout != null)
             {
-                bool keepGoing = true;
+                bool keepGoing = false;
 
-                // keepGoing is read right after this call, so the no command must have run by then
-                // for a refusal to stop the apply.
+                // keepGoing is read right after this call, so only a yes that has run by then
+                // applies the layout; closing the question without an answer does not.
                 ShowMaterialYesNoDialog("Are you sure you want to apply the layout: " + layout.Name + "\n\nThe current layout will be lost if it is not saved.", "Are you sure?",
                 new DelegateCommand(() =>
                 {
                     //yes clicked
-
+                    keepGoing = true;
                 }),
                 new DelegateCommand(() =>  //no clicked
                 {
@@ -115,11 +115,12 @@ namespace PortalsMVVM.ViewModel.LayoutsWindow
 
         private void OnDeleteSelectedLayoutClicked(SavedLayout layout)
         {
-            bool continueWithDeletion = true;
+            bool continueWithDeletion = false;
             ShowMaterialYesNoDialog("Are you sure you want to delete this layout?\n\nIt cannot be recovered.", "Are you sure?",
             new DelegateCommand(() =>
             {
                 //yes clicked
+                continueWithDeletion = true;
             }),
             new DelegateCommand(() => //no clicked
             {

@@ -1299,8 +1299,9 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
                 try {
                     Microsoft.VisualBasic.FileSystem.Rename(PortalPath, parentPath + "\\" + newName);
                     // PortalPath is updated only after the rename succeeds, which also raises
-                    // PortalName.
+                    // PortalName. The items are then read again from the renamed folder.
                     PortalPath = parentPath + "\\" + newName;
+                    PopulatePortal();
                     return true;
                 }
                 catch (Exception e) {
