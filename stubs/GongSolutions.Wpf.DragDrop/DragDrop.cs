@@ -33,9 +33,6 @@ namespace GongSolutions.Wpf.DragDrop
     public interface IDragInfo
     {
         UIElement VisualSource { get; }
-        object SourceItem { get; }
-        object Data { get; set; }
-        object DataObject { get; set; }
     }
 
     public interface IDropInfo
@@ -58,14 +55,12 @@ namespace GongSolutions.Wpf.DragDrop
         public DragInfo(object sender, object originalSource, MouseButton mouseButton, Func<IInputElement, Point> getPosition)
         {
             VisualSource = sender as UIElement;
-            MouseButton = mouseButton;
             if (sender is ItemsControl itemsControl && DragDrop.ContainerAt(itemsControl, originalSource) is { } container)
                 Data = SourceItem = itemsControl.ItemContainerGenerator.ItemFromContainer(container);
         }
 
         public UIElement VisualSource { get; }
         public object SourceItem { get; }
-        public MouseButton MouseButton { get; }
         public object Data { get; set; }
         /// <summary>What the drag carries to other programs; when null the dragged item is carried.</summary>
         public object DataObject { get; set; }
@@ -148,9 +143,7 @@ namespace GongSolutions.Wpf.DragDrop
         public static readonly DependencyProperty DropHandlerProperty = DependencyProperty.RegisterAttached("DropHandler", typeof(IDropTarget), typeof(DragDrop));
         public static readonly DependencyProperty DragInfoBuilderProperty = DependencyProperty.RegisterAttached("DragInfoBuilder", typeof(IDragInfoBuilder), typeof(DragDrop));
 
-        public static bool GetIsDragSource(UIElement e) => (bool)e.GetValue(IsDragSourceProperty);
         public static void SetIsDragSource(UIElement e, bool value) => e.SetValue(IsDragSourceProperty, value);
-        public static bool GetIsDropTarget(UIElement e) => (bool)e.GetValue(IsDropTargetProperty);
         public static void SetIsDropTarget(UIElement e, bool value) => e.SetValue(IsDropTargetProperty, value);
         public static IDropTarget GetDropHandler(UIElement e) => (IDropTarget)e.GetValue(DropHandlerProperty);
         public static void SetDropHandler(UIElement e, IDropTarget value) => e.SetValue(DropHandlerProperty, value);

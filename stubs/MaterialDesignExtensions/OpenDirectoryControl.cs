@@ -1,7 +1,7 @@
 // Stand-in for MaterialDesignExtensions' directory picker (not served by the registry here): a
 // plain control with the folder path, an "Up" and a "Select" button and the list of subfolders
 // (drives above the roots). Double-click or Enter opens a folder; "Select" picks the folder shown,
-// raises the routed DirectorySelected event and runs DirectorySelectedCommand with its DirectoryInfo.
+// raises the routed DirectorySelected event with its DirectoryInfo.
 using System;
 using System.IO;
 using System.Linq;
@@ -33,9 +33,6 @@ namespace MaterialDesignExtensions.Controls
 
         public static readonly DependencyProperty CurrentDirectoryProperty = DependencyProperty.Register(nameof(CurrentDirectory),
             typeof(string), typeof(OpenDirectoryControl), new PropertyMetadata(null, (d, e) => ((OpenDirectoryControl)d).ShowFolders()));
-
-        public static readonly DependencyProperty DirectorySelectedCommandProperty = DependencyProperty.Register(
-            nameof(DirectorySelectedCommand), typeof(ICommand), typeof(OpenDirectoryControl));
 
         private readonly TextBox _path = new TextBox { Margin = new Thickness(4) };
         private readonly ListBox _folders = new ListBox { DisplayMemberPath = nameof(DirectoryInfo.Name), Margin = new Thickness(4) };
@@ -72,8 +69,6 @@ namespace MaterialDesignExtensions.Controls
         /// <summary>The folder shown; empty for the list of drives.</summary>
         public string CurrentDirectory { get => (string)GetValue(CurrentDirectoryProperty); set => SetValue(CurrentDirectoryProperty, value); }
 
-        public ICommand DirectorySelectedCommand { get => (ICommand)GetValue(DirectorySelectedCommandProperty); set => SetValue(DirectorySelectedCommandProperty, value); }
-
         // SetCurrentValue keeps a one-way binding on CurrentDirectory in place.
         private void Open(string path) => SetCurrentValue(CurrentDirectoryProperty, path);
 
@@ -96,9 +91,7 @@ namespace MaterialDesignExtensions.Controls
         private void Select()
         {
             if (string.IsNullOrEmpty(CurrentDirectory) || !Directory.Exists(CurrentDirectory)) return;
-            var directory = new DirectoryInfo(CurrentDirectory);
-            RaiseEvent(new DirectorySelectedEventArgs(DirectorySelectedEvent, this, directory));
-            if (DirectorySelectedCommand?.CanExecute(directory) == true) DirectorySelectedCommand.Execute(directory);
+            RaiseEvent(new DirectorySelectedEventArgs(DirectorySelectedEvent, this, new DirectoryInfo(CurrentDirectory)));
         }
     }
 }

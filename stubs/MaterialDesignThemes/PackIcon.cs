@@ -13,7 +13,7 @@ namespace MaterialDesignThemes.Wpf
 {
     public enum PackIconKind
     {
-        Alert, ChevronDown, ChevronUp, Close, Cog, ConnectionClosedRefused, ErrorOutline, File, Folder,
+        Alert, ChevronDown, ChevronUp, Close, Cog, ConnectionClosedRefused, ErrorOutline,
         Help, InformationCircle, InformationOutline, Lock, LockOpen, Magnify, Menu
     }
 
@@ -34,7 +34,6 @@ namespace MaterialDesignThemes.Wpf
         {
             PackIconKind.Alert or PackIconKind.ErrorOutline => "!",
             PackIconKind.InformationCircle or PackIconKind.InformationOutline => "i",
-            PackIconKind.Help => "?",
             PackIconKind.ConnectionClosedRefused => "\u2298",
             PackIconKind.Close => "\u2715",
             PackIconKind.ChevronDown => "\u02C5",
@@ -44,8 +43,7 @@ namespace MaterialDesignThemes.Wpf
             PackIconKind.Magnify => "\u2315",
             PackIconKind.Lock => "L",
             PackIconKind.LockOpen => "U",
-            PackIconKind.Folder => "D",
-            _ => "F",
+            _ => "?",
         };
 
         protected override Size MeasureOverride(Size constraint) =>

@@ -1,7 +1,8 @@
 // Stand-in for the Windows API Code Pack (Microsoft.WindowsAPICodePack.Shell / COMNative.Shell;
 // not served by the registry here): a shell item's thumbnail through the Windows shell
 // (SHCreateItemFromParsingName + IShellItemImageFactory.GetImage), and the COM declarations of
-// the system image list (IImageList) that the icon code calls.
+// the system image list (IImageList) that the icon code calls, with its draw flags passed as
+// numbers.
 using System;
 using System.Runtime.InteropServices;
 using System.Windows;
@@ -14,10 +15,6 @@ namespace Microsoft.WindowsAPICodePack.COMNative.Shell
     [Flags]
     public enum ImageListDrawFlags
     {
-        Normal = 0x0,
-        Transparent = 0x1,
-        Image = 0x20,
-        PreserveAlpha = 0x1000,
     }
 
     /// <summary>The system image list; methods in vtable order up to GetIcon, the one called.</summary>

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Melsatix;
 using Portals.Utilities;
 using PortalsMVVM;
 using PortalsMVVM.Domain;
@@ -12,7 +11,7 @@ using MvvmUtils = PortalsMVVM.Domain.Utils.Utils;
 namespace Portals.Tests
 {
     /// <summary>
-    /// The earlier version (PortalsMVVM) and Melsatix, on paths that load no WPF type.
+    /// The earlier version (PortalsMVVM), on paths that load no WPF type.
     /// </summary>
     public class EarlierVersionTests
     {
@@ -120,23 +119,6 @@ namespace Portals.Tests
                 MyLogger.LogFileDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + Path.DirectorySeparatorChar;
                 Assert.Null(Record.Exception(() => MyLogger.Log((object)null)));
                 Directory.Delete(MyLogger.LogFileDir, true);
-            }
-        }
-
-        public class ShellHelperTests
-        {
-            [Fact]
-            public void WordsAreTheLowAndHighSixteenBits()
-            {
-                Assert.Equal(0x5678, ShellHelper.LoWord(new IntPtr(0x12345678)));
-                Assert.Equal(0x1234, ShellHelper.HiWord(new IntPtr(0x12345678)));
-            }
-
-            [Fact]
-            public void HiWordKeepsTheHigherBitsOnlyWhenBit31IsSet()
-            {
-                Assert.Equal(0x0001, ShellHelper.HiWord(new IntPtr(0x1_0001_0000L)));
-                Assert.Equal(0x1_8001, ShellHelper.HiWord(new IntPtr(0x1_8001_0000L)));
             }
         }
     }

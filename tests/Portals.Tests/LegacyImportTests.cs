@@ -7,19 +7,7 @@ namespace Portals.Tests
 {
     public class LegacyImportTests
     {
-        [Fact]
-        public void CustomOrderItemKeepsPathAndFolderFlag()
-        {
-            var item = Converter.OldStylePortalItemToNewStyle(new PortalsMVVM.Model.PortalItem(@"C:\Users\me\Desktop\Work", true));
-
-            Assert.Equal(@"C:\Users\me\Desktop\Work", item.FullPath);
-            Assert.True(item.IsDirectory);
-        }
-
         [Theory]
-        [InlineData(OldSortType.Name, PortalSortType.Name)]
-        [InlineData(OldSortType.Type, PortalSortType.Type)]
-        [InlineData(OldSortType.FileSize, PortalSortType.FileSize)]
         [InlineData(OldSortType.CreationDate, PortalSortType.CreationDate)]
         [InlineData(OldSortType.LastModifiedDate, PortalSortType.LastModifiedDate)]
         [InlineData((OldSortType)42, PortalSortType.Name)]

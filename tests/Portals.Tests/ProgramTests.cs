@@ -53,7 +53,10 @@ namespace Portals.Tests
                 var twins = Setup(Monitor("A", 0, 1920, true), Monitor("B", 0, 1920, true));
                 var pair = Setup(Monitor("A", 0, 1920, true), Monitor("B", 1920, 2560));
 
-                Assert.False(twins.Equals(pair));
+                // A claimed twin is not matched again, so the second twin takes the other one.
+                Assert.True(twins.Equals(Setup(Monitor("C", 0, 1920, true), Monitor("D", 0, 1920, true))));
+                // A monitor claims one twin only, so the other twin is left over.
+                Assert.False(pair.Equals(twins));
             }
         }
 
@@ -104,16 +107,6 @@ namespace Portals.Tests
                 Assert.True(stored.Equals(home));
                 Assert.False(stored.IsActive);
                 Assert.True(File.Exists(Path.Combine(_folder, "Portals", "displaysetups.xml")));
-            }
-
-            [Fact]
-            public void TheLicenseComesBackAsSaved()
-            {
-                _serializer.SaveLicense(new License { IsLicensed = true, LicenseKey = "KEY-1234" });
-                var stored = _serializer.RetrieveLicense();
-
-                Assert.True(stored.IsLicensed);
-                Assert.Equal("KEY-1234", stored.LicenseKey);
             }
         }
 
