@@ -1,11 +1,11 @@
 namespace PortalsMVVM.Model
 {
-  public enum PortalSortType
-  {
-    Name = 0,
-    Type,
-    FileSize,
-    LastModifiedDate,
-    CreationDate
-  }
+    public enum PortalSortType
+    {
+        Name = 0,
+        Type,
+        FileSize,
+        LastModifiedDate,
+        CreationDate
+    }
 }

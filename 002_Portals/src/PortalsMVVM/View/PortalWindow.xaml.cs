@@ -148,17 +148,6 @@ namespace PortalsMVVM.View
                 viewModel.ShowAction = Show;
         }
 
-        [StructLayout(LayoutKind.Sequential)]
-        private struct WINDOWPOS
-        {
-            public IntPtr hwnd, hwndInsertAfter;
-            public int x, y, cx, cy;
-            public uint flags;
-        }
-
-        [DllImport("user32.dll")]
-        private static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, uint flags);
-
         private bool sendingToBottom;
 
         /// <summary>
@@ -173,7 +162,7 @@ namespace PortalsMVVM.View
             {
                 sendingToBottom = true;
                 // 1 is HWND_BOTTOM.
-                SetWindowPos(new WindowInteropHelper(this).Handle, (IntPtr)1, 0, 0, 0, 0, (uint)(ShellValues.SWP_NOMOVE | ShellValues.SWP_NOSIZE) | ShellValues.SWP_NOACTIVATE);
+                ShellImports.SetWindowPos(new WindowInteropHelper(this).Handle, ShellValues.HWND_BOTTOM, 0, 0, 0, 0, (uint)(ShellValues.SWP_NOMOVE | ShellValues.SWP_NOSIZE) | ShellValues.SWP_NOACTIVATE);
                 sendingToBottom = false;
             }
         }
@@ -186,7 +175,7 @@ namespace PortalsMVVM.View
         {
             if (msg == ShellValues.WM_WINDOWPOSCHANGING)
             {
-                WINDOWPOS wp = Marshal.PtrToStructure<WINDOWPOS>(lParam);
+                ShellStructures.WINDOWPOS wp = Marshal.PtrToStructure<ShellStructures.WINDOWPOS>(lParam);
                 if (viewModel.AlwaysOnBottom && !sendingToBottom)
                     wp.flags |= ShellValues.SWP_NOZORDER;
                 if (viewModel.IsLocked)

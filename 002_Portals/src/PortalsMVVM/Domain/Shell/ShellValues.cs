@@ -174,6 +174,11 @@ namespace PortalsMVVM.Domain.Shell
         /// </summary>
         public const UInt32 SWP_NOACTIVATE = 0x10;
 
+        /// <summary>
+        /// As SetWindowPos's hWndInsertAfter, this puts the window at the bottom of the z-order.
+        /// </summary>
+        public static readonly IntPtr HWND_BOTTOM = (IntPtr)1;
+
         public static Dictionary<int, string> Messages = new Dictionary<int, string>
             {
                 { 00000000, "WM_NULL" },
