@@ -161,7 +161,6 @@ namespace PortalsMVVM.View
             else if (e.PropertyName == nameof(viewModel.AlwaysOnBottom) && viewModel.AlwaysOnBottom)
             {
                 sendingToBottom = true;
-                // 1 is HWND_BOTTOM.
                 ShellImports.SetWindowPos(new WindowInteropHelper(this).Handle, ShellValues.HWND_BOTTOM, 0, 0, 0, 0, (uint)(ShellValues.SWP_NOMOVE | ShellValues.SWP_NOSIZE) | ShellValues.SWP_NOACTIVATE);
                 sendingToBottom = false;
             }
