@@ -56,12 +56,11 @@ namespace GongSolutions.Wpf.DragDrop
         {
             VisualSource = sender as UIElement;
             if (sender is ItemsControl itemsControl && DragDrop.ContainerAt(itemsControl, originalSource) is { } container)
-                Data = SourceItem = itemsControl.ItemContainerGenerator.ItemFromContainer(container);
+                SourceItem = itemsControl.ItemContainerGenerator.ItemFromContainer(container);
         }
 
         public UIElement VisualSource { get; }
         public object SourceItem { get; }
-        public object Data { get; set; }
         /// <summary>What the drag carries to other programs; when null the dragged item is carried.</summary>
         public object DataObject { get; set; }
     }
@@ -72,7 +71,7 @@ namespace GongSolutions.Wpf.DragDrop
         {
             VisualTarget = sender as UIElement;
             DragInfo = dragInfo;
-            Data = dragsItem ? dragInfo.Data : e.Data;
+            Data = dragsItem ? dragInfo.SourceItem : e.Data;
             if (sender is not ItemsControl itemsControl) return;
             InsertIndex = itemsControl.Items.Count;
             if (DragDrop.ContainerAt(itemsControl, e.OriginalSource) is not { } container) return;
