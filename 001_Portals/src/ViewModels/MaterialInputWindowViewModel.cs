@@ -84,11 +84,11 @@ namespace Portals.ViewModels
         public SolidColorBrush TitlebarColor { get => _titlebarColor; set => SetProperty(ref _titlebarColor, value); }
 
         /// <summary>
-        /// Drags Application.Current.MainWindow while the left button is held.
+        /// Drags the window that holds the title bar while the left button is held.
         /// </summary>
         public ICommand TitlebarMouseMove => new DelegateCommand<MouseEventArgs>(e =>
         {
-            if(e.LeftButton == MouseButtonState.Pressed)(Application.Current.MainWindow as Window)?.DragMove();
+            if(e.LeftButton == MouseButtonState.Pressed)Window.GetWindow(e.Source as DependencyObject)?.DragMove();
         });
         #endregion
 

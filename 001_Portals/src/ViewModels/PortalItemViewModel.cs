@@ -121,7 +121,8 @@ namespace Portals.ViewModels
 
 
             // Construct commands
-            RenameCommand = new(() => RenameActive = true);
+            // The edit box starts with the name as shown.
+            RenameCommand = new(() => { RenameText = Name; RenameActive = true; });
 
             // Only Enter commits the rename; other keys pass through to the text box unhandled.
             TextBoxKeyDownCommand = new(e => 
