@@ -38,7 +38,7 @@ namespace Portals.Utilities
       if( !isDirectory ) {
         if( File.Exists( path ) ) {
           try {
-            Process process = new Process() {
+            using Process process = new Process() {
               StartInfo = { FileName = path, UseShellExecute = true }
             };
             process.Start();
@@ -54,7 +54,7 @@ namespace Portals.Utilities
       else {
         if( Directory.Exists( path ) ) {
           try {
-            Process process = new Process() {
+            using Process process = new Process() {
               StartInfo = { FileName = "explorer.exe", Arguments = "\"" + path + "\"", UseShellExecute = true }
             };
             process.Start();
@@ -113,6 +113,7 @@ namespace Portals.Utilities
         return ( ImageSource ) fromHicon;
       }
       catch( Exception ex ) {
+        ShellImports.DestroyIcon( phicon );
         MyLogger.Log( "Error in IconExtractor! " + ex.Message );
       }
       // Reached only when the bitmap conversion throws, so callers must accept null.

@@ -106,6 +106,7 @@ namespace Portals.Utilities
             }
             catch (Exception e)
             {
+                DestroyIcon(newhIcon);
                 MyLogger.Log("Error in IconExtractor! " + e.Message);
             }
             // Returns null when the conversion throws; callers must handle a missing icon.

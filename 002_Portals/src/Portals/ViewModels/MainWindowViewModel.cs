@@ -196,14 +196,13 @@ namespace Portals.ViewModels
 
         void ExecuteSelectHeaderBackgroundImageCommand()
         {
-            // Only .png files are offered. If the dialog is cancelled, FileName is an empty
-            // string, and that empty string is still assigned as the path.
+            // Only .png files are offered. A cancelled dialog keeps the current path.
             Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog
             {
                 Filter = "Images|*.png"
             };
-            openFileDialog.ShowDialog();
-            HeaderBackgroundImagePath = openFileDialog.FileName;
+            if (openFileDialog.ShowDialog() == true)
+                HeaderBackgroundImagePath = openFileDialog.FileName;
         }
 
         private DelegateCommand _selectContentBackgroundImageCommand;
@@ -212,13 +211,13 @@ namespace Portals.ViewModels
 
         void ExecuteSelectContentBackgroundImageCommand()
         {
-            // Same as the header picker. Cancelling stores an empty path.
+            // Same as the header picker.
             Microsoft.Win32.OpenFileDialog openFileDialog = new Microsoft.Win32.OpenFileDialog
             {
                 Filter = "Images|*.png"
             };
-            openFileDialog.ShowDialog();
-            ContentBackgroundImagePath = openFileDialog.FileName;
+            if (openFileDialog.ShowDialog() == true)
+                ContentBackgroundImagePath = openFileDialog.FileName;
         }
 
         private DelegateCommand _exportSettingsCommand;
@@ -369,7 +368,7 @@ namespace Portals.ViewModels
                 UpdateSetting(_serviceProvider.SettingsService.AppSettings.LaunchOnStartup, value, nameof(LaunchOnStartup));
                 // The Run key is opened writable. SetValue overwrites any existing entry with the
                 // same name.
-                var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+                using var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
                 var exe = Assembly.GetExecutingAssembly();
                 if (value)
                 {

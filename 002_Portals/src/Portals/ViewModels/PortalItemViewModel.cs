@@ -29,15 +29,16 @@ namespace Portals.ViewModels
 			string _ext = Path.GetExtension(ThisItem.FullPath).Trim();
 			
 			//Determine if currently "showing" file extensions (Actually hides current file type extension if Portal setting is to hide)
-			if (_serviceProvider.SettingsService.AppSettings.PortalSettings.ShowFileExtensions.Value)
+			// A folder shows its whole name (getName), so it is renamed to the whole RenameText.
+			if (ShowFileExtensions || ThisItem.IsDirectory)
 			{
-				//if the item's extension is a link AND the ("global") "hide the link url" setting is enabled
+				//if the item's extension is a link AND the "hide the link url" setting is enabled
 				if (( _ext.Equals(".lnk")	|| _ext.Equals(".url"))	&&
-					_serviceProvider.SettingsService.AppSettings.PortalSettings.HideLinkUrl.Value)
+					HideLinkUrl)
 				{
-						// Only the app-wide settings are checked here, not the portal overrides
-						// that getName uses. Links keep their hidden extension: RenameText "New"
-						// on "Old.lnk" renames to "New.lnk".
+						// The portal's own setting wins over the app-wide one, as in getName.
+						// Links keep their hidden extension: RenameText "New" on "Old.lnk"
+						// renames to "New.lnk".
 						_serviceProvider.FileIOService.RenameItem(ThisItem.FullPath, Path.GetDirectoryName(ThisItem.FullPath) + "\\" + RenameText + _ext);
 				}
 				else // Hiding file extension is NOT enabled (but may be enabled for link urls), or the item is not a link (Folder, Other ext)

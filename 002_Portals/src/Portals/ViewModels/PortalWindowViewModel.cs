@@ -540,15 +540,15 @@ namespace Portals.ViewModels
         
         /// <summary>
         /// Waits 250 ms and expands only if the pointer is still inside. A quick pass over the
-        /// window does not expand it. The wait holds the calling thread.
+        /// window does not expand it. The wait is awaited, so the leave event runs meanwhile.
         /// </summary>
-        void ExecuteWindowMouseEnterCommand(MouseEventArgs e)
+        async void ExecuteWindowMouseEnterCommand(MouseEventArgs e)
         {
             _mouseOver = true;
             
             if (AutoExpandMinimizeOnHover)
             {
-                Task.Delay(250).Wait();
+                await Task.Delay(250);
                 if (_mouseOver)
                 {
                     IsExpanded = true;
@@ -598,9 +598,8 @@ namespace Portals.ViewModels
         {
             System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
             openFileDialog.Filter = "Images|*.png";            
-            openFileDialog.ShowDialog();
-
-            HeaderBackgroundImagePath = openFileDialog.FileName;
+            if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                HeaderBackgroundImagePath = openFileDialog.FileName;
         }
 
         private DelegateCommand _selectContentBackgroundImageCommand;
@@ -610,9 +609,8 @@ namespace Portals.ViewModels
         {
             System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
             openFileDialog.Filter = "Images|*.png";            
-            openFileDialog.ShowDialog();
-
-            ContentBackgroundImagePath = openFileDialog.FileName;
+            if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                ContentBackgroundImagePath = openFileDialog.FileName;
         }
 
         private DelegateCommand _searchPortalCommand;
@@ -652,12 +650,12 @@ namespace Portals.ViewModels
         /// Dragging files over a collapsed window expands it after the same 250 ms check used for
         /// mouse hover.
         /// </summary>
-        void ExecutePortalWindowDragEnterCommand()
+        async void ExecutePortalWindowDragEnterCommand()
         {
             _dragOver = true;
             if (AutoExpandMinimizeOnHover && !IsExpanded)
             {
-                Task.Delay(250).Wait();
+                await Task.Delay(250);
                 if (_dragOver)
                 {
                     IsExpanded = true;
@@ -1497,6 +1495,7 @@ namespace Portals.ViewModels
                 {
                     pivm.NotifyPropertyChanged(nameof(pivm.IconSize));
                 }
+                PopulatePortal(true);
             }
         }
 
@@ -2321,6 +2320,7 @@ namespace Portals.ViewModels
                     if (_serviceProvider.FileIOService.RenameItem(ThisPortal.PortalPath.Value, newPath))
                     {
                         ThisPortal.PortalPath.Value = newPath;
+                        _fileSystemWatcher.Path = newPath;
                         PopulatePortal();
                         NotifyPropertyChanged(nameof(Title));
                     }
@@ -2427,11 +2427,12 @@ namespace Portals.ViewModels
                         }
                     }
 
-                    // Any exception ends the drop. Items already moved stay moved.
+                    // Any exception ends the drop and is shown. Items already moved stay moved.
                     return;
                 }
-                catch
+                catch (Exception e)
                 {
+                   _serviceProvider.MessageBoxService.ShowError("Drop Error", e.Message);
                    return;
                 }
                 finally

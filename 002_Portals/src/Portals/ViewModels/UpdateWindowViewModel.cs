@@ -54,11 +54,17 @@ namespace Portals.ViewModels
                 NotifyPropertyChanged(nameof(CurrentVersion), nameof(InstalledVersion));
 
                 // The changelog download runs synchronously inside the setter, so setting
-                // UpdateData blocks until the download returns. Setting null here throws on
-                // value.ChangelogURL.
-                using (var webClient = new WebClient())
+                // UpdateData blocks until the download returns or fails.
+                try
                 {
-                    ChangeNotes = webClient.DownloadString(value.ChangelogURL);
+                    using (var webClient = new WebClient())
+                    {
+                        ChangeNotes = webClient.DownloadString(value.ChangelogURL);
+                    }
+                }
+                catch (Exception)
+                {
+                    // Keep the default notes when the changelog can't be fetched
                 }
 
             }

@@ -41,7 +41,7 @@ namespace Portals.Services.ProvidedServices
                 {
                     try
                     {
-                        Process process = new Process
+                        using Process process = new Process
                         {
                             StartInfo = new ProcessStartInfo
                             {
@@ -51,7 +51,10 @@ namespace Portals.Services.ProvidedServices
                         };
                         process.Start();
                     }
-                    catch { }
+                    catch (System.Exception e)
+                    {
+                        _serviceProvider.MessageBoxService.ShowError("Open Error", $"Error while opening:\n{file}\n\n{e.Message}");
+                    }
                 }
             }
         }

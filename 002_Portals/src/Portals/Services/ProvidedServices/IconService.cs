@@ -33,7 +33,7 @@ namespace Portals.Services.ProvidedServices
             try
             {
                 // Convert the HBitmap to a Bitmap
-                Bitmap bmp = GetBitmapFromHBitmap(nativeHBitmap);
+                using Bitmap bmp = GetBitmapFromHBitmap(nativeHBitmap);
 
                 // Then a BitmapSource
                 return ImageSourceFromBitmap(bmp);
@@ -100,7 +100,7 @@ namespace Portals.Services.ProvidedServices
             var bmpBounds = new Rectangle(0, 0, srcBitmap.Width, srcBitmap.Height);
 
             var srcData = srcBitmap.LockBits(bmpBounds, ImageLockMode.ReadOnly, srcBitmap.PixelFormat);
-            var destData = result.LockBits(bmpBounds, ImageLockMode.ReadOnly, targetPixelFormat);
+            var destData = result.LockBits(bmpBounds, ImageLockMode.WriteOnly, targetPixelFormat);
 
             var srcDataPtr = (byte*)srcData.Scan0;
             var destDataPtr = (byte*)destData.Scan0;
