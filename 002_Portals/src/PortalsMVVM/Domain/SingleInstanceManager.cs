@@ -116,7 +116,7 @@ namespace PortalsMVVM.Domain
 
                 //check if there is internet connection
                 {                    
-                    WebClient webClient = new WebClient();
+                    using WebClient webClient = new WebClient();
                     try
                     {
                         using (webClient.OpenRead("http://www.google.com")) { }

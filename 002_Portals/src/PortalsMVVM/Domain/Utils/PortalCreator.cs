@@ -40,7 +40,7 @@ namespace PortalsMVVM.Domain.Utils
 
                 foreach (PortalWindowViewModel window in GlobalSettings.Instance.Portals)
                 {
-                    if (window.ThisPortal.PortalPath.Equals(path))
+                    if (window.ThisPortal.PortalPath.Equals(path, StringComparison.OrdinalIgnoreCase))
                     {
                         // Open message box here because exception won't show
                         DialogHandler.ShowMaterialErrorBox("You already have a Portal for that folder!", "New Portal Error");

@@ -28,7 +28,8 @@ namespace PortalsMVVM.ViewModel.LayoutsWindow
         private MainWindowViewModel _parentWindow;
         public Action CloseAction;
 
-        public string SaveCurrentLayoutTextBoxValue { get; set; }
+        private string _saveCurrentLayoutTextBoxValue;
+        public string SaveCurrentLayoutTextBoxValue { get => _saveCurrentLayoutTextBoxValue; set => SetProperty(ref _saveCurrentLayoutTextBoxValue, value); }
 
         public ICommand CloseCommand { get; private set; }
         public ICommand SaveCommand { get; private set; }

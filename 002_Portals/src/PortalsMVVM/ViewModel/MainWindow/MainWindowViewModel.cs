@@ -896,7 +896,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
             {
                 if (GlobalSettings.Instance.LaunchOnStartup != value)
                 {
-                    RegistryKey runKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+                    using RegistryKey runKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
                     Assembly assembly = Assembly.GetExecutingAssembly();
 
                     if (value)

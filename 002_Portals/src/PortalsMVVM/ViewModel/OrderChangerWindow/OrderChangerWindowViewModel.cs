@@ -75,8 +75,8 @@ namespace PortalsMVVM.ViewModel.OrderChangerWindow
         {
             MyLogger.Log("DOWN");
             var currentIndex = Portals.IndexOf(selectedItem);
-            // Moving down from the last item does nothing.
-            if (currentIndex + 1 > Portals.Count - 1)
+            // Moving down from the last item, or an item not in the list (index -1), does nothing.
+            if (currentIndex < 0 || currentIndex + 1 > Portals.Count - 1)
             {
                 return;
             }

@@ -1253,8 +1253,7 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
             // Attributes is in the filter so that hiding or unhiding a file triggers a repopulate
             // that respects ShowHiddenFilesAndFolders.
             _fileSystemWatcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.Attributes | NotifyFilters.Size | NotifyFilters.LastWrite | NotifyFilters.LastAccess | NotifyFilters.CreationTime | NotifyFilters.Security;
-            // No Created handler is attached. New files still appear through Changed and LastWrite
-            // events, or through an explicit PopulatePortal after paste, drop or new folder.
+            _fileSystemWatcher.Created += OnPortalFolderContentsChanged;
             _fileSystemWatcher.Changed += OnPortalFolderContentsChanged;
             _fileSystemWatcher.Deleted += OnPortalFolderContentsChanged;
             _fileSystemWatcher.Renamed += OnPortalFolderContentsChanged;
@@ -1692,9 +1691,9 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
             }
             System.Windows.Point mouseos = e.GetPosition(null);
             System.Windows.Vector diff = start - mouseos;
-            // A drag starts only after movement beyond the system threshold on both axes.
+            // A drag starts only after movement beyond the system threshold on either axis.
             if (e.LeftButton == MouseButtonState.Pressed &&
-                Math.Abs(diff.X) > SystemParameters.MinimumHorizontalDragDistance && Math.Abs(diff.Y) > SystemParameters.MinimumVerticalDragDistance) {
+                (Math.Abs(diff.X) > SystemParameters.MinimumHorizontalDragDistance || Math.Abs(diff.Y) > SystemParameters.MinimumVerticalDragDistance)) {
 
                 if (this.SelectedItems.Count == 0) {
                     return;
@@ -1799,7 +1798,7 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
                                     dest = PortalPath + "\\" + Path.GetFileName(file);
                                 }
                                 if (file.Equals(dest)) {
-                                    break;
+                                    continue;
                                 }
 
                                 Microsoft.VisualBasic.FileIO.FileSystem.MoveFile(file, dest, Microsoft.VisualBasic.FileIO.UIOption.AllDialogs);
@@ -2206,9 +2205,9 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
                 }
             }
 
-            // The folder is offered for deletion only when it holds nothing, and Delete with
-            // recursive false fails on a non-empty folder.
-            if (ThisPortal.Items.Count == 0 && Directory.Exists(PortalPath)) {
+            // The folder is offered for deletion only when it holds nothing, hidden files included,
+            // and Delete with recursive false fails on a non-empty folder.
+            if (ThisPortal.Items.Count == 0 && Directory.Exists(PortalPath) && Directory.GetFileSystemEntries(PortalPath).Length == 0) {
                 bool result = false;
                 DialogHandler.ShowMaterialYesNoDialog("The folder associated with the Portal is empty. Do you want to delete the folder?", "Delete Associated Folder?", new DelegateCommand(() => {
                     result = true;
