@@ -20,7 +20,7 @@ namespace Portals.Model {
             return new FontSettings();
         }
 
-        public static FamilyTypeface toFamilyTypeface(FontSettings myFontTypeFace) {
+        public static FamilyTypeface toFamilyTypeface(FontSettings fontSettings) {
             return new FamilyTypeface();
         }
     }

@@ -25,7 +25,7 @@ namespace Portals.Utils
         {
             // Backed by a dependency property so bindings on this freezable can follow
             // data-context changes from outside the visual tree.
-            get => (object)GetValue(DataProperty);
+            get => GetValue(DataProperty);
             set => SetValue(DataProperty, value);
         }
     }

@@ -43,7 +43,7 @@ namespace Portals.ViewModels
         /// <summary>
         /// Shuts down the whole application, not just this window.
         /// </summary>
-        public DelegateCommand ExitApplicaionCommand => new DelegateCommand(App.Current.Shutdown);
+        public DelegateCommand ExitApplicationCommand => new DelegateCommand(App.Current.Shutdown);
         public DelegateCommand NewPortalWindowCommand => new DelegateCommand(()=>_serviceProvider.AddPortalWindow());
         /// <summary>
         /// Runs each portal's show command through TryExecute, so a command that cannot execute is
@@ -81,7 +81,7 @@ namespace Portals.ViewModels
         {
             // Confirmation dialog. Only Yes restores settings from the backup and closes. No runs
             // an empty command, so it only dismisses the dialog.
-            var mmBox = new MaterialMessageBox()
+            var messageBox = new MaterialMessageBox()
                 .setTitle($"{_serviceProvider.AppName} - Warning!")
                 .setMessage("Are you sure that you want to reset all settings?")
                 .setIcon(PackIconKind.AlertCircleOutline)
@@ -97,7 +97,7 @@ namespace Portals.ViewModels
                 .setNegativeButtonCommand(new DelegateCommand(()=>{ }))
                 .setTitlebarColor(new SolidColorBrush((Color)Application.Current.Resources["SecondaryHueMidColor"]));
             // Modal, so nothing else in the app can be used until the user answers.
-            mmBox.ShowDialog();
+            messageBox.ShowDialog();
         } );
         #region FilePicker
 

@@ -16,7 +16,7 @@ namespace Portals.ViewModels
         private DelegateCommand _positiveButtonCommand;
         private DelegateCommand _negativeButtonCommand;
         private DelegateCommand<string> _inputChangedCommand;
-        private string _textBoxText;
+        private string _inputBoxText;
         private string _messageBoxTitle;
         private string _message;
         private string _positiveButtonText;
@@ -72,7 +72,7 @@ namespace Portals.ViewModels
         /// The fallback only copies the text into InputBoxText.
         /// </summary>
         public DelegateCommand<string> InputChangedCommand { get => _inputChangedCommand ?? new DelegateCommand<string>((text) => InputBoxText = text); set => SetProperty(ref _inputChangedCommand, value); }
-        public string InputBoxText { get => _textBoxText; set => SetProperty(ref _textBoxText, value); }
+        public string InputBoxText { get => _inputBoxText; set => SetProperty(ref _inputBoxText, value); }
         public string MessageBoxTitle { get => _messageBoxTitle; set => SetProperty(ref _messageBoxTitle, value); }
         public string Message { get => _message; set => SetProperty(ref _message, value); }
         public string PositiveButtonText { get => _positiveButtonText; set => SetProperty(ref _positiveButtonText, value); }
