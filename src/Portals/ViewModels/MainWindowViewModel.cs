@@ -91,11 +91,11 @@ namespace Portals.ViewModels
             window.Show();
         }
 
-        private DelegateCommand _ExitApplicationCommand;
-        public DelegateCommand ExitApplicaionCommand =>
-            _ExitApplicationCommand ?? (_ExitApplicationCommand = new DelegateCommand(ExecuteExitApplicaionCommand));
+        private DelegateCommand _exitApplicationCommand;
+        public DelegateCommand ExitApplicationCommand =>
+            _exitApplicationCommand ?? (_exitApplicationCommand = new DelegateCommand(ExecuteExitApplicationCommand));
 
-        void ExecuteExitApplicaionCommand()
+        void ExecuteExitApplicationCommand()
         {
             System.Windows.Application.Current.Shutdown();
         }

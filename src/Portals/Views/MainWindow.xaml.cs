@@ -24,7 +24,7 @@ namespace Portals.Views
             _trayIcon.DoubleClick += (s, e) => viewModel.ShowWindowCommand.Execute(this);
             _trayIcon.ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip();
             _trayIcon.ContextMenuStrip.Items.Add(Properties.Resources.Open, null, (s, e) => viewModel.ShowWindowCommand.Execute(this));
-            _trayIcon.ContextMenuStrip.Items.Add(Properties.Resources.Exit, null, (s, e) => viewModel.ExitApplicaionCommand.Execute());
+            _trayIcon.ContextMenuStrip.Items.Add(Properties.Resources.Exit, null, (s, e) => viewModel.ExitApplicationCommand.Execute());
             Application.Current.Exit += (s, e) => _trayIcon.Dispose();
         }
 
