@@ -25,8 +25,8 @@ namespace Portals.Utilities
         cbSize = Marshal.SizeOf<ShellStructures.SHELLEXECUTEINFO>(),
         lpVerb = "properties",
         lpFile = fileName,
-        nShow = 5,
-        fMask = 12u
+        nShow = ShellValues.SW_SHOW,
+        fMask = ShellValues.SEE_MASK_INVOKEIDLIST
       };
       return ShellImports.ShellExecuteEx( ref info );
     }
@@ -70,7 +70,7 @@ namespace Portals.Utilities
     }
 
     public static bool SendToRecycleBin( string path, ShellFlags.FileOperationFlags flags ) {
-      return SendToRecycleBin( ( IList<string> ) new string[] {
+      return SendToRecycleBin( new string[] {
         path
       }, flags );
     }
@@ -79,7 +79,7 @@ namespace Portals.Utilities
       try {
         ShellStructures.SHFILEOPSTRUCT lpFileOp = new ShellStructures.SHFILEOPSTRUCT() {
           wFunc = ShellFlags.FileOperationType.FO_DELETE,
-          pFrom = string.Join( "\0", ( IEnumerable<string> ) paths ) + "\0\0",
+          pFrom = string.Join( "\0", paths ) + "\0\0",
           fFlags = ShellFlags.FileOperationFlags.FOF_ALLOWUNDO | flags
         };
         ShellImports.SHFileOperation( ref lpFileOp );
@@ -95,50 +95,47 @@ namespace Portals.Utilities
       // Folders always use the Code Pack thumbnail.
       if( GlobalSettings.Instance.UseAlternateIconRetrievalMethod || isDir )
         return ShellObject.FromParsingName( path ).Thumbnail.MediumBitmapSource;
-      ShellStructures.SHFILEINFO psfi = new ShellStructures.SHFILEINFO();
-      // 0x4010 is SHGFI_SYSICONINDEX | SHGFI_USEFILEATTRIBUTES. It fills iIcon with the system
-      // image list index.
-      ShellImports.SHGetFileInfo( path, 0U, ref psfi, ( uint ) Marshal.SizeOf( psfi ), 0x4010U );
-      Microsoft.WindowsAPICodePack.COMNative.Shell.IImageList ppv = null;
-      // IID of IImageList.
-      Guid riid = new Guid( "46EB5926-582E-4017-9FDF-E8998DAA0950" );
-      // List 2 is SHIL_EXTRALARGE.
-      ShellImports.SHGetImageList( 2, ref riid, ref ppv );
-      IntPtr phicon = IntPtr.Zero;
-      ppv.GetIcon( psfi.iIcon, ( Microsoft.WindowsAPICodePack.COMNative.Shell.ImageListDrawFlags ) 4129, out phicon );
+      ShellStructures.SHFILEINFO fileInfo = new ShellStructures.SHFILEINFO();
+      // Fills iIcon with the system image list index.
+      ShellImports.SHGetFileInfo( path, 0U, ref fileInfo, ( uint ) Marshal.SizeOf( fileInfo ), ShellValues.SHGFI_SYSICONINDEX | ShellValues.SHGFI_USEFILEATTRIBUTES );
+      Microsoft.WindowsAPICodePack.COMNative.Shell.IImageList imageList = null;
+      Guid riid = new Guid( ShellValues.IID_IImageList );
+      ShellImports.SHGetImageList( ShellValues.SHIL_EXTRALARGE, ref riid, ref imageList );
+      IntPtr hIcon = IntPtr.Zero;
+      imageList.GetIcon( fileInfo.iIcon, ( Microsoft.WindowsAPICodePack.COMNative.Shell.ImageListDrawFlags ) 4129, out hIcon );
       try {
-        BitmapSource fromHicon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon( phicon, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions() );
+        BitmapSource fromHicon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon( hIcon, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions() );
         // Release the icon handle from GetIcon once the bitmap exists.
-        ShellImports.DestroyIcon( phicon );
-        return ( ImageSource ) fromHicon;
+        ShellImports.DestroyIcon( hIcon );
+        return fromHicon;
       }
       catch( Exception ex ) {
-        ShellImports.DestroyIcon( phicon );
+        ShellImports.DestroyIcon( hIcon );
         MyLogger.Log( "Error in IconExtractor! " + ex.Message );
       }
       // Reached only when the bitmap conversion throws, so callers must accept null.
-      return ( ImageSource ) null;
+      return null;
     }
 
     public static string GenerateFileName( string fileName, string desiredPath ) {
-      string str1 = fileName;
-      int num = 1;
+      string originalName = fileName;
+      int copyNumber = 1;
       while( File.Exists( desiredPath + "\\" + fileName ) ) {
         // The name is always rebuilt from the original, giving "a(1).txt", then "a(2).txt", never
         // "a(1)(2).txt".
-        fileName = Path.GetFileNameWithoutExtension( str1 ) + "(" + num + ")" + Path.GetExtension( str1 );
-        ++num;
+        fileName = Path.GetFileNameWithoutExtension( originalName ) + "(" + copyNumber + ")" + Path.GetExtension( originalName );
+        ++copyNumber;
       }
       return fileName;
     }
 
     public static string GenerateFolderName( string folderName, string desiredPath ) {
-      string str = folderName;
-      int num = 1;
+      string originalName = folderName;
+      int copyNumber = 1;
       while( Directory.Exists( desiredPath + "\\" + folderName ) ) {
         // No extension split, so "New folder" becomes "New folder(1)".
-        folderName = str + "(" + num + ")";
-        ++num;
+        folderName = originalName + "(" + copyNumber + ")";
+        ++copyNumber;
       }
       return folderName;
     }

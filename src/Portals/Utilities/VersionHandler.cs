@@ -39,9 +39,7 @@ namespace Portals.Utilities
                 JObject fields = output.fields;
                 // Firestore wraps every field value in a typed object, so the text sits under
                 // stringValue.
-                string currentReleaseVersion = fields.GetValue("currentRelease").Value<string>("stringValue");
-
-                return currentReleaseVersion;
+                return fields.GetValue("currentRelease").Value<string>("stringValue");
             }
         }
     }

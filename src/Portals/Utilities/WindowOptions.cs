@@ -10,7 +10,7 @@ namespace Portals.Utilities
     private Window _window;
     private IntPtr _windowHandle;
 
-    public WindowOptions( Window window, bool maximizeEnabled, bool minimizeEnabled, bool titleBatContextMenuEnabled, bool backgroundTask ) {
+    public WindowOptions( Window window, bool maximizeEnabled, bool minimizeEnabled, bool titleBarContextMenuEnabled, bool backgroundTask ) {
       this._window = window;
       // Handle is IntPtr.Zero until the window's source exists, so construct after it is created.
       this._windowHandle = new WindowInteropHelper( this._window ).Handle;
@@ -18,7 +18,7 @@ namespace Portals.Utilities
         this.DisableMaximize();
       if( !minimizeEnabled )
         this.DisableMinimize();
-      if( !titleBatContextMenuEnabled )
+      if( !titleBarContextMenuEnabled )
         this.DisableTitleBarContextMenu();
       if( !backgroundTask )
         return;
@@ -28,7 +28,7 @@ namespace Portals.Utilities
     private IntPtr WndProc( IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled ) {
       // 164/165 are WM_NCRBUTTONDOWN/UP, and wParam 2 is HTCAPTION. Handling them stops the
       // caption right-click menu.
-      if( msg == 164L && wParam.ToInt32() == 2L || msg == 165L )
+      if( msg == ShellValues.WM_SYSTEMMENU && wParam.ToInt32() == ShellValues.WP_SYSTEMMENU || msg == 165 )
         handled = true;
       return IntPtr.Zero;
     }
@@ -38,19 +38,16 @@ namespace Portals.Utilities
     }
 
     protected void DisableMaximize() {
-      // -16 is GWL_STYLE. Clears WS_MAXIMIZEBOX (0x10000).
-      ShellImports.SetWindowLong( this._windowHandle, -16, ShellImports.GetWindowLong( this._windowHandle, -16) & -65537 );
+      ShellImports.SetWindowLong( this._windowHandle, ShellValues.GWL_STYLE, ShellImports.GetWindowLong( this._windowHandle, ShellValues.GWL_STYLE) & ~ShellValues.WS_MAXIMIZEBOX );
     }
 
     protected void DisableMinimize() {
-      // Clears WS_MINIMIZEBOX (0x20000).
-      ShellImports.SetWindowLong( this._windowHandle, -16, ShellImports.GetWindowLong( this._windowHandle, -16) & -131073 );
+      ShellImports.SetWindowLong( this._windowHandle, ShellValues.GWL_STYLE, ShellImports.GetWindowLong( this._windowHandle, ShellValues.GWL_STYLE) & ~ShellValues.WS_MINIMIZEBOX );
     }
 
     protected void MakeBackgroundTask() {
-      // -20 is GWL_EXSTYLE. Sets WS_EX_TOOLWINDOW and clears WS_EX_APPWINDOW, keeping the window
-      // off the taskbar.
-      ShellImports.SetWindowLong( this._windowHandle, -20, ( ShellImports.GetWindowLong( this._windowHandle, -20) | 128 ) & -262145 );
+      // Sets WS_EX_TOOLWINDOW and clears WS_EX_APPWINDOW, keeping the window off the taskbar.
+      ShellImports.SetWindowLong( this._windowHandle, ShellValues.GWL_EX_STYLE, ( ShellImports.GetWindowLong( this._windowHandle, ShellValues.GWL_EX_STYLE) | ShellValues.WS_EX_TOOLWINDOW ) & ~ShellValues.WS_EX_APPWINDOW );
     }
   }
 }

@@ -10,7 +10,7 @@ using System.Windows.Media.Imaging;
 
 namespace Portals.Utilities
 {
-    class IconExtracter
+    class IconExtractor
     {
         public struct SHFILEINFO
         {
@@ -89,10 +89,10 @@ namespace Portals.Utilities
             SHGetFileInfo(path, 0, ref shinfo, (uint)Marshal.SizeOf(shinfo), SHGFI_SYSICONINDEX | SHGFI_USEFILEATTRIBUTES);
 
             IImageList iml = null;
-            Guid guil = new Guid(IID_IImageList);
+            Guid imageListIid = new Guid(IID_IImageList);
             // SHIL_EXTRALARGE selects the 48x48 system image list; iIcon from the call above
             // indexes into it.
-            SHGetImageList(SHIL_EXTRALARGE, ref guil, ref iml);
+            SHGetImageList(SHIL_EXTRALARGE, ref imageListIid, ref iml);
             IntPtr newhIcon = System.IntPtr.Zero;
             // 0x1000 preserves the alpha channel
             iml.GetIcon(shinfo.iIcon, (ImageListDrawFlags)(ILD_IMAGE | ILD_TRANSPARENT | 0x1000), out newhIcon);
