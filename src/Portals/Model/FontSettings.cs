@@ -37,24 +37,24 @@ namespace Portals.Model
             return new FontSettings(familyTypeface.Weight.ToOpenTypeWeight(), familyTypeface.Style.ToString(), familyTypeface.Stretch.ToOpenTypeStretch());
         }
 
-        public static FamilyTypeface toFamilyTypeface(FontSettings myFontTypeFace)
+        public static FamilyTypeface toFamilyTypeface(FontSettings fontSettings)
         {
-            if (myFontTypeFace == null)
+            if (fontSettings == null)
             {
                 return null;
             }
 
             FamilyTypeface familyTypeface = new FamilyTypeface();
 
-            familyTypeface.Weight = FontWeight.FromOpenTypeWeight(myFontTypeFace.Weight);
-            familyTypeface.Stretch = FontStretch.FromOpenTypeStretch(myFontTypeFace.Stretch);
+            familyTypeface.Weight = FontWeight.FromOpenTypeWeight(fontSettings.Weight);
+            familyTypeface.Stretch = FontStretch.FromOpenTypeStretch(fontSettings.Stretch);
 
             try
             {
                 // Resolves the style name against FontStyles' static properties, ignoring case. An
                 // unknown name leaves GetProperty null and a null name throws; both fall back to
                 // Normal.
-                FontStyle fontStyle = (FontStyle)typeof(FontStyles).GetProperty(myFontTypeFace.Style, System.Reflection.BindingFlags.IgnoreCase | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).GetValue(null);
+                FontStyle fontStyle = (FontStyle)typeof(FontStyles).GetProperty(fontSettings.Style, System.Reflection.BindingFlags.IgnoreCase | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static).GetValue(null);
                 familyTypeface.Style = fontStyle;
             }
             catch (Exception)

@@ -58,7 +58,7 @@ namespace Portals.Static
                     System.Diagnostics.Trace.WriteLine(logMessage);
 
                     //create log folder and file if they don't exist
-                    DirectoryInfo directoryInfo = Directory.CreateDirectory(logFileLocation);
+                    Directory.CreateDirectory(logFileLocation);
 
                     if (logFileName == null)
                     {

@@ -41,8 +41,7 @@ namespace Portals.Services.ProvidedServices {
             // and fails.
             stm.Position = 0;
 
-            T ret = (T)serializer.Deserialize(stm);
-            return ret;
+            return (T)serializer.Deserialize(stm);
         }
 
         public void SaveDisplaySetups(List<DisplaySetup> setups) => Write(setups, "displaysetups.xml");
@@ -54,7 +53,7 @@ namespace Portals.Services.ProvidedServices {
         /// <summary>
         /// Persists the given list of layouts.
         /// </summary>
-        public void SaveLayouts(List<Layout> setups) => Write(setups, "layouts.xml");
+        public void SaveLayouts(List<Layout> layouts) => Write(layouts, "layouts.xml");
 
         public List<Layout> RetrieveLayouts() {
             return Read<List<Layout>>("layouts.xml") ?? new List<Layout>();

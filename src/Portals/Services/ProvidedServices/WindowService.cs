@@ -122,8 +122,8 @@ public class WindowService
         // This matches the foreground window's title text, not its class name.
         if (User32.GetWindowText(foregroundWindow, stringBuilder, 256) > 0)
         {
-            var className = stringBuilder.ToString();
-            if (className == "PortalWindow")
+            var windowText = stringBuilder.ToString();
+            if (windowText == "PortalWindow")
                 return true;
         }
         return false;
@@ -135,8 +135,7 @@ public class WindowService
         var foregroundWindow = User32.GetForegroundWindow();
         if (User32.GetWindowText(foregroundWindow, stringBuilder, 256) > 0)
         {
-            var className = stringBuilder.ToString();
-            return className;
+            return stringBuilder.ToString();
         }
         // Null when the foreground window has no title.
         return null;
