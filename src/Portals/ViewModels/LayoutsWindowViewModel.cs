@@ -99,12 +99,12 @@ namespace Portals.ViewModels
 
         private void RetrieveLayouts()
         {
-            var test = _serviceProvider.SerializerService.RetrieveLayouts();
+            var storedLayouts = _serviceProvider.SerializerService.RetrieveLayouts();
 
             // The collection is cleared and refilled in place rather than replaced, so views
             // already bound to it keep working and pick up the reloaded items.
             _serviceProvider.LayoutService.Layouts.Clear();
-            _serviceProvider.LayoutService.Layouts.AddRange(test);
+            _serviceProvider.LayoutService.Layouts.AddRange(storedLayouts);
         }
     }
 }

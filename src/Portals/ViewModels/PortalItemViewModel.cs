@@ -26,20 +26,20 @@ namespace Portals.ViewModels
 		void ExecuteRenameCommand()
 		{
 			// Includes the leading dot, e.g. ".lnk", and is empty for a name without an extension.
-			string _ext = Path.GetExtension(ThisItem.FullPath).Trim();
+			string extension = Path.GetExtension(ThisItem.FullPath).Trim();
 			
 			//Determine if currently "showing" file extensions (Actually hides current file type extension if Portal setting is to hide)
 			// A folder shows its whole name (getName), so it is renamed to the whole RenameText.
 			if (ShowFileExtensions || ThisItem.IsDirectory)
 			{
 				//if the item's extension is a link AND the "hide the link url" setting is enabled
-				if (( _ext.Equals(".lnk")	|| _ext.Equals(".url"))	&&
+				if (( extension.Equals(".lnk")	|| extension.Equals(".url"))	&&
 					HideLinkUrl)
 				{
 						// The portal's own setting wins over the app-wide one, as in getName.
 						// Links keep their hidden extension: RenameText "New" on "Old.lnk"
 						// renames to "New.lnk".
-						_serviceProvider.FileIOService.RenameItem(ThisItem.FullPath, Path.GetDirectoryName(ThisItem.FullPath) + "\\" + RenameText + _ext);
+						_serviceProvider.FileIOService.RenameItem(ThisItem.FullPath, Path.GetDirectoryName(ThisItem.FullPath) + "\\" + RenameText + extension);
 				}
 				else // Hiding file extension is NOT enabled (but may be enabled for link urls), or the item is not a link (Folder, Other ext)
 				{
@@ -52,7 +52,7 @@ namespace Portals.ViewModels
 			{
 				// Extensions are hidden in the name, so the old one is re-appended: "report"
 				// becomes "report.pdf".
-				_serviceProvider.FileIOService.RenameItem(ThisItem.FullPath, Path.GetDirectoryName(ThisItem.FullPath) + "\\" + RenameText + _ext);
+				_serviceProvider.FileIOService.RenameItem(ThisItem.FullPath, Path.GetDirectoryName(ThisItem.FullPath) + "\\" + RenameText + extension);
 
 			}
 
@@ -110,12 +110,12 @@ namespace Portals.ViewModels
 			}
 			else//first check if extensions have been disabled...
 			{
-				// Honor the Portal settings first.  If a Portal setting is overridden, use it, otherwise, use the AppSotings value.
+				// Honor the Portal settings first.  If a Portal setting is overridden, use it, otherwise, use the AppSettings value.
 				bool showFileExt = (_parent.ThisPortal.Settings.ShowFileExtensions.IsOverridden)
 									? _parent.ThisPortal.Settings.ShowFileExtensions.Value
 									: _serviceProvider.SettingsService.AppSettings.PortalSettings.ShowFileExtensions.Value;
 
-				// Honor the Portal settings first.  If a Portal setting is overridden, use it, otherwise, use the AppSotings value
+				// Honor the Portal settings first.  If a Portal setting is overridden, use it, otherwise, use the AppSettings value
 				bool hideLnkUrl = (_parent.ThisPortal.Settings.HideLinkUrl.IsOverridden)
 									? _parent.ThisPortal.Settings.HideLinkUrl.Value
 									: _serviceProvider.SettingsService.AppSettings.PortalSettings.HideLinkUrl.Value;
@@ -243,8 +243,8 @@ namespace Portals.ViewModels
 				try
 				{
 					// Length throws for a folder or a missing file; both read as 0.
-					FileInfo _fileInfo = new FileInfo(ThisItem.FullPath);
-					return _fileInfo.Length;
+					FileInfo fileInfo = new FileInfo(ThisItem.FullPath);
+					return fileInfo.Length;
 				}
 				catch { return 0; }
 			}

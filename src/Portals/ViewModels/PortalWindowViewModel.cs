@@ -140,7 +140,7 @@ namespace Portals.ViewModels
         void ExecuteReconnectPortalCommand()
         {
             System.Windows.Forms.FolderBrowserDialog folderPathSelector = new System.Windows.Forms.FolderBrowserDialog();
-            var resultSelectFolder = folderPathSelector.ShowDialog();
+            folderPathSelector.ShowDialog();
             var selectedFolderPath = folderPathSelector.SelectedPath;
 
             if (Directory.Exists(selectedFolderPath))
@@ -1876,9 +1876,9 @@ namespace Portals.ViewModels
         /// Wraps Items so that sorting and the search filter act on the view without reordering or
         /// removing the underlying items.
         /// </summary>
-        private CollectionViewSource _items = new CollectionViewSource();
+        private CollectionViewSource _itemsViewSource = new CollectionViewSource();
 
-        public ICollectionView ItemsCollectionView => _items.View;
+        public ICollectionView ItemsCollectionView => _itemsViewSource.View;
 
         /// <summary>
         /// Shows the folder name unless display names are in use. DisplayName itself falls back to
@@ -1919,8 +1919,8 @@ namespace Portals.ViewModels
             ThisPortal = portal;
             _serviceProvider = serviceProvider;
 
-            _items.Source = Items;
-            _items.Filter += FilterPortal;
+            _itemsViewSource.Source = Items;
+            _itemsViewSource.Filter += FilterPortal;
         }
 
         private FileSystemWatcher _fileSystemWatcher = new FileSystemWatcher();
@@ -2040,11 +2040,11 @@ namespace Portals.ViewModels
             var icons = new Dictionary<PortalItemViewModel, ImageSource>();
             // Only new items get thumbnails unless all are requested. The copy keeps the
             // background loop off the live collection.
-            var iconsToUpdateTemp = updateAllIcons ? new List<PortalItemViewModel>(Items) : newItems;
+            var iconsToUpdate = updateAllIcons ? new List<PortalItemViewModel>(Items) : newItems;
             
             Task.Run(() =>
             {
-                foreach (var pivm in iconsToUpdateTemp)
+                foreach (var pivm in iconsToUpdate)
                 {
                     // The effective icon size is resolved from the model for each item, on the
                     // worker thread.
@@ -2174,17 +2174,17 @@ namespace Portals.ViewModels
         public void NewFolder()
         {
             //Get a name that does not resolve to an existing directory.
-            int folderName = 0;
-            string text;
+            int folderNumber = 0;
+            string folderName;
 
             do
             {
-                folderName++;
-                text = $"New Folder ({folderName})";
+                folderNumber++;
+                folderName = $"New Folder ({folderNumber})";
             } 
-            while(Directory.Exists(ThisPortal.PortalPath.Value + "\\" + text));
+            while(Directory.Exists(ThisPortal.PortalPath.Value + "\\" + folderName));
 
-            Directory.CreateDirectory(ThisPortal.PortalPath.Value + "\\" + text);
+            Directory.CreateDirectory(ThisPortal.PortalPath.Value + "\\" + folderName);
         }
 
         /// <summary>
@@ -2286,7 +2286,7 @@ namespace Portals.ViewModels
 
         private void OnFilterChanged()
         {
-            _items.View.Refresh();
+            _itemsViewSource.View.Refresh();
         }
 
         /// <summary>
