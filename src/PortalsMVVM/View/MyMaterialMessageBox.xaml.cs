@@ -32,6 +32,6 @@ namespace PortalsMVVM.View
         public MyMaterialMessageBox setNegativeButtonVisible(bool visible) { vm.ShowNegativeButton = visible; return this; }
         public MyMaterialMessageBox setIcon(PackIconKind icon) { vm.Icon = icon; return this; }
         public MyMaterialMessageBox setIconColor(SolidColorBrush color) { vm.IconColor = color; return this; }
-        public MyMaterialMessageBox setTitlebarColorColor(SolidColorBrush color) { vm.TitlebarColor = color; return this; }
+        public MyMaterialMessageBox setTitlebarColor(SolidColorBrush color) { vm.TitlebarColor = color; return this; }
     }
 }

@@ -96,7 +96,7 @@ namespace PortalsMVVM.View
             sb.Children.Add(animation);
             // Removing the storyboard stops its held end value from overriding WindowBorder's size
             // after the animation.
-            sb.Completed += (object obj, EventArgs args) =>
+            sb.Completed += (object sender, EventArgs args) =>
             {
                 sb.Remove();
             };

@@ -24,10 +24,10 @@ namespace PortalsMVVM.Domain.Utils
         public Boolean DesktopActive()
         {
             const int nChars = 256;
-            StringBuilder Buff = new StringBuilder(nChars);
-            if (GetClassName(GetForegroundWindow(), Buff, nChars) > 0)
+            StringBuilder classNameBuffer = new StringBuilder(nChars);
+            if (GetClassName(GetForegroundWindow(), classNameBuffer, nChars) > 0)
             {
-                var className = Buff.ToString();
+                var className = classNameBuffer.ToString();
                 if ((className == "Progman" || className == "WorkerW"))
                 {
                     return true;
@@ -36,13 +36,13 @@ namespace PortalsMVVM.Domain.Utils
             return false;
         }
 
-        Melsatix.LocalWindowsHook.HookProc mouseEventDeletgate;
+        Melsatix.LocalWindowsHook.HookProc mouseEventDelegate;
         public DesktopHelper()
         {
             MyLogger.Log("Initializn Deletgate");
-            mouseEventDeletgate = new Melsatix.LocalWindowsHook.HookProc(OnMouseEvent);
+            mouseEventDelegate = new Melsatix.LocalWindowsHook.HookProc(OnMouseEvent);
             MyLogger.Log("SettingHook");
-            SetWindowsHookEx(HookType.WH_MOUSE_LL, mouseEventDeletgate ,IntPtr.Zero, 0);
+            SetWindowsHookEx(HookType.WH_MOUSE_LL, mouseEventDelegate ,IntPtr.Zero, 0);
         }
 
 

@@ -19,7 +19,7 @@ namespace PortalsMVVM.Domain.Utils
         public static void ShowMaterialErrorBox(string message, string title)
         {
             SystemSounds.Exclamation.Play();
-            new MyMaterialMessageBox().setTitle(title).setMessage(message).setNegativeButtonVisible(false).setPositiveButtonText("OK").setPositiveButtonColor((SolidColorBrush)System.Windows.Application.Current.FindResource("PrimaryHueDarkBrush")).setIcon(MaterialDesignThemes.Wpf.PackIconKind.Alert).setIconColor(new SolidColorBrush(Colors.DarkRed)).setTitlebarColorColor(new SolidColorBrush(Colors.DarkRed)).ShowDialog();
+            new MyMaterialMessageBox().setTitle(title).setMessage(message).setNegativeButtonVisible(false).setPositiveButtonText("OK").setPositiveButtonColor((SolidColorBrush)System.Windows.Application.Current.FindResource("PrimaryHueDarkBrush")).setIcon(MaterialDesignThemes.Wpf.PackIconKind.Alert).setIconColor(new SolidColorBrush(Colors.DarkRed)).setTitlebarColor(new SolidColorBrush(Colors.DarkRed)).ShowDialog();
         }
     }
 }

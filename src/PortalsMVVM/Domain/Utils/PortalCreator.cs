@@ -38,9 +38,9 @@ namespace PortalsMVVM.Domain.Utils
                     return false;
                 }
 
-                foreach (PortalWindowViewModel window in GlobalSettings.Instance.Portals)
+                foreach (PortalWindowViewModel portalViewModel in GlobalSettings.Instance.Portals)
                 {
-                    if (window.ThisPortal.PortalPath.Equals(path, StringComparison.OrdinalIgnoreCase))
+                    if (portalViewModel.ThisPortal.PortalPath.Equals(path, StringComparison.OrdinalIgnoreCase))
                     {
                         // Open message box here because exception won't show
                         DialogHandler.ShowMaterialErrorBox("You already have a Portal for that folder!", "New Portal Error");

@@ -41,7 +41,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
         private const string UpdateFeedUrl = "https://updates.portals.example/main/current-version.xml";
         private bool _manualUpdateCheck;
 
-        private DesktopHelper dh;
+        private DesktopHelper _desktopHelper;
 
         private string _showHideAllPortalsButtonText;
 
@@ -420,18 +420,18 @@ namespace PortalsMVVM.ViewModel.MainWindow
         /// Closing removes the portal and its custom settings, but never its files. The only
         /// deletion here is of an empty folder, and only after the user agrees.
         /// </summary>
-        private void OnCloseSelectedPortalClicked(PortalWindowViewModel obj)
+        private void OnCloseSelectedPortalClicked(PortalWindowViewModel portal)
         {
             
-            MyLogger.Log(obj);
+            MyLogger.Log(portal);
             
             // A null parameter can arrive when nothing is selected. The method then does nothing.
-            if (obj == null)
+            if (portal == null)
                 return;
 
             // The portal is refreshed before closing so that the emptiness check below reads the
             // folder's current contents, not a stale item list.
-            obj.PopulatePortal();
+            portal.PopulatePortal();
 
             if (GlobalSettings.Instance.PromptBeforeClosingPortal)
             {
@@ -459,7 +459,7 @@ namespace PortalsMVVM.ViewModel.MainWindow
             }
 
             //Check if the folder is empty, and if so prompt the user to delete it with the Portal
-            if (obj.ThisPortal.Items.Count == 0 && Directory.Exists(obj.PortalPath))
+            if (portal.ThisPortal.Items.Count == 0 && Directory.Exists(portal.PortalPath))
             {
                 bool result = false;
 
@@ -477,25 +477,25 @@ namespace PortalsMVVM.ViewModel.MainWindow
 
                 // The existence check is repeated because the folder may have gone away while the
                 // dialog was open.
-                if (result && Directory.Exists(obj.PortalPath))
+                if (result && Directory.Exists(portal.PortalPath))
                 {
                     try
                     {
                         // Directory.Delete without the recursive flag throws if the folder is not
                         // empty. Any failure is shown to the user, and the portal is closed
                         // anyway.
-                        Directory.Delete(obj.PortalPath);
+                        Directory.Delete(portal.PortalPath);
                     }
                     catch (Exception e)
                     {
-                        DialogHandler.ShowMaterialErrorBox("Failed to delete folder:\n\n" + obj.PortalPath + "\n\n" + e.Message, "Delete Failed");
+                        DialogHandler.ShowMaterialErrorBox("Failed to delete folder:\n\n" + portal.PortalPath + "\n\n" + e.Message, "Delete Failed");
                     }
                 }
             }
 
             // The portal is always closed once past the prompts, and the remaining portals are
             // then saved.
-            obj.CloseAction();
+            portal.CloseAction();
             
             Serializer.SavePortals();
         }
@@ -570,8 +570,8 @@ namespace PortalsMVVM.ViewModel.MainWindow
 
             // The desktop double-click handler is attached only after the portals exist, so
             // ShowHideAllPortals never runs before they are created.
-            dh = new DesktopHelper();
-            dh.onDesktopDoubleClick += ShowHideAllPortals;
+            _desktopHelper = new DesktopHelper();
+            _desktopHelper.onDesktopDoubleClick += ShowHideAllPortals;
 
             CheckForUpdatesAction(false);
         }
@@ -1961,14 +1961,14 @@ namespace PortalsMVVM.ViewModel.MainWindow
             //Log displays
             MyLogger.Log("Number of displays: " + Utils.GetScreens().Count);
 
-            // num is the zero-based screen index written next to each working-area size, for
-            // example "1920 x 1040 (0)".
-            int num = 0;
+            // screenIndex is the zero-based screen index written next to each working-area size,
+            // for example "1920 x 1040 (0)".
+            int screenIndex = 0;
             foreach (System.Windows.Forms.Screen screen in Utils.GetScreens())
             {
-                MyLogger.Log("  " + screen.WorkingArea.Width + " x " + screen.WorkingArea.Height + " (" + num + ")" );
+                MyLogger.Log("  " + screen.WorkingArea.Width + " x " + screen.WorkingArea.Height + " (" + screenIndex + ")" );
                 MyLogger.Log("      " + screen.Bounds.Left + ", " + screen.Bounds.Top);
-                num++;
+                screenIndex++;
             }
             
         }

@@ -19,7 +19,7 @@ namespace PortalsMVVM.ViewModel.MyFilePicker
 
         public ICommand CloseCommand { get; private set; }
 
-        public ICommand DirectorySelecctedCommand { get; private set; }
+        public ICommand DirectorySelectedCommand { get; private set; }
 
         string _startingLocation = "C:\\";
         public string StartingLocation
@@ -31,7 +31,7 @@ namespace PortalsMVVM.ViewModel.MyFilePicker
         public MyFilePickerViewModel()
         {
             CloseCommand = new DelegateCommand(OnCloseClicked);
-            DirectorySelecctedCommand = new DelegateCommand<MaterialDesignExtensions.Controls.DirectorySelectedEventArgs>(OnDirectorySelected);
+            DirectorySelectedCommand = new DelegateCommand<MaterialDesignExtensions.Controls.DirectorySelectedEventArgs>(OnDirectorySelected);
         }
 
         private void OnDirectorySelected(MaterialDesignExtensions.Controls.DirectorySelectedEventArgs args)

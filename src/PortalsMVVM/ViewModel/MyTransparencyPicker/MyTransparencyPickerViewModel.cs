@@ -51,14 +51,14 @@ namespace PortalsMVVM.ViewModel.MyTransparencyPicker
             Maximum = max;
             StepSize = stepSize;
             CloseCommand = new DelegateCommand(OnCloseClicked);
-            TransparencySelectedCommand = new DelegateCommand<double?>(OnColorSelected);
+            TransparencySelectedCommand = new DelegateCommand<double?>(OnTransparencySelected);
         }
 
         /// <summary>
         /// The value passed in is only logged. The result read by callers is SelectedTransparency,
         /// and Result marks that the user confirmed.
         /// </summary>
-        private void OnColorSelected(double? selectedTransparency)
+        private void OnTransparencySelected(double? selectedTransparency)
         {
             MyLogger.Log(selectedTransparency.ToString());
             Result = true;

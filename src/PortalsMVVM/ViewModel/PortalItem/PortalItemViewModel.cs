@@ -134,23 +134,23 @@ namespace PortalsMVVM.ViewModel.PortalItem
             if ((_associatedPortal.CustomSortOrderEnabled) && (_associatedPortal.EditCustomSortOrderEnabled) && (fileList.Count > 0))
             { //Drag and drop rearrange 
                 // Only the first dragged path decides which item is being moved.
-                List<PortalItemViewModel> thisItemList = _associatedPortal.Items.Where(portalItemViewModel => portalItemViewModel.FullPath.Equals(fileList[0])).ToList();
-                if (thisItemList.Count > 0)
+                List<PortalItemViewModel> draggedItems = _associatedPortal.Items.Where(portalItemViewModel => portalItemViewModel.FullPath.Equals(fileList[0])).ToList();
+                if (draggedItems.Count > 0)
                 {
-                    PortalItemViewModel thisItem = thisItemList[0];
+                    PortalItemViewModel draggedItem = draggedItems[0];
                     // The item under the cursor is found through the Tag of the hovered element,
                     // not through this view model.
                     if ((e.OriginalSource is FrameworkElement) && ((e.OriginalSource as FrameworkElement).Tag is PortalItemViewModel))
                     {
                         PortalItemViewModel targetItem = (PortalItemViewModel)((e.OriginalSource as FrameworkElement).Tag);
-                        if (thisItem != targetItem)
+                        if (draggedItem != targetItem)
                         {
-                            int thisItemIndex = _associatedPortal.Items.IndexOf(thisItem);
+                            int draggedItemIndex = _associatedPortal.Items.IndexOf(draggedItem);
                             int targetItemIndex = _associatedPortal.Items.IndexOf(targetItem);
                             // The marker side follows the drag direction. For example, moving
                             // index 2 onto index 5 marks the right side, and moving 5 onto 2 marks
                             // the left.
-                            if (targetItemIndex > thisItemIndex)
+                            if (targetItemIndex > draggedItemIndex)
                             {
                                 IsDraggedOverForRearrangeRight = true;
                             }
@@ -158,15 +158,15 @@ namespace PortalsMVVM.ViewModel.PortalItem
                             {
                                 IsDraggedOverForRearrangeLeft = true;
                             }
-                            MyLogger.Log("Moving from: " + thisItemIndex + " -> " + targetItemIndex);
+                            MyLogger.Log("Moving from: " + draggedItemIndex + " -> " + targetItemIndex);
                         }
                     }
                 }
             }
             // An item never highlights itself as a drop target when it is among the dragged files.
-            foreach (string x in fileList)
+            foreach (string draggedPath in fileList)
             {
-                if (x.Equals(ThisPortalItem.FullPath))
+                if (draggedPath.Equals(ThisPortalItem.FullPath))
                 {
                     return;
                 }

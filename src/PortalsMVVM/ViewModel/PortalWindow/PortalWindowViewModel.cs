@@ -717,15 +717,14 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
                 // for example not during early startup.
                 if (Application.Current.MainWindow != null && Application.Current.MainWindow.DataContext is MainWindowViewModel) {
                     MainWindowViewModel mw = (MainWindowViewModel)Application.Current.MainWindow.DataContext;
-                    // The flag ends true only when no registered portal is visible. It feeds
-                    // AllPortalsHidden despite its name.
-                    bool anyVisible = true;
+                    // The flag ends true only when no registered portal is visible.
+                    bool allHidden = true;
                     foreach (var item in GlobalSettings.Instance.Portals) {
                         if (item.IsVisible) {
-                            anyVisible = false;
+                            allHidden = false;
                         }
                     }
-                    mw.AllPortalsHidden = anyVisible;
+                    mw.AllPortalsHidden = allHidden;
                 }
             }
         }
@@ -1325,7 +1324,7 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
         public ICommand ClosePortalCommand { get; private set; }
         public ICommand OpenPortalFolderCommand { get; private set; }
         public ICommand OpenSelectedFileCommand { get; private set; }
-        public ICommand OpenSelectedFileLoctionCommand { get; private set; }
+        public ICommand OpenSelectedFileLocationCommand { get; private set; }
         public ICommand CopySelectedFileCommand { get; private set; }
         public ICommand RenameSelectedFileCommand { get; private set; }
         public ICommand DeleteSelectedFileCommand { get; private set; }
@@ -1406,7 +1405,7 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
             DeleteSelectedFileCommand = new DelegateCommand(this.DeleteSelectedFile);
             RenameSelectedFileCommand = new DelegateCommand(this.RenameSelectedFile);
             CopySelectedFileCommand = new DelegateCommand(this.CopySelectedFile);
-            OpenSelectedFileLoctionCommand = new DelegateCommand(this.OpenSelectedFileLocation);
+            OpenSelectedFileLocationCommand = new DelegateCommand(this.OpenSelectedFileLocation);
             OpenSelectedFileCommand = new DelegateCommand(this.OpenSelectedFile);
             UnselectAllCommand = new DelegateCommand<MouseButtonEventArgs>(this.UnselectAll);
             ListBoxLostFocusCommand = new DelegateCommand<KeyboardFocusChangedEventArgs>(this.ListBoxLostFocus);
@@ -1689,8 +1688,8 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
             if (!CheckPortalPathStillExists()) {
                 return;
             }
-            System.Windows.Point mouseos = e.GetPosition(null);
-            System.Windows.Vector diff = start - mouseos;
+            System.Windows.Point mousePosition = e.GetPosition(null);
+            System.Windows.Vector diff = start - mousePosition;
             // A drag starts only after movement beyond the system threshold on either axis.
             if (e.LeftButton == MouseButtonState.Pressed &&
                 (Math.Abs(diff.X) > SystemParameters.MinimumHorizontalDragDistance || Math.Abs(diff.Y) > SystemParameters.MinimumVerticalDragDistance)) {
@@ -1735,16 +1734,16 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
                     }).ToList();
 
                     if (portalItemViewModels.Count > 0) {
-                        PortalItemViewModel vm = portalItemViewModels[0];
+                        PortalItemViewModel draggedItem = portalItemViewModels[0];
                         if (e.OriginalSource is FrameworkElement && ((FrameworkElement)e.OriginalSource).Tag is PortalItemViewModel) {
-                            var newVm = ((PortalItemViewModel)(((FrameworkElement)e.OriginalSource).Tag));
+                            var targetItem = ((PortalItemViewModel)(((FrameworkElement)e.OriginalSource).Tag));
                             // Move has no visible effect while a view sort is applied, so the sort
                             // is cleared first.
                             CollectionViewSource.GetDefaultView(Items).SortDescriptions.Clear();
-                            Items.Move(Items.IndexOf(vm), Items.IndexOf(newVm));
-                            newVm.IsDraggedOver = false;
-                            newVm.IsDraggedOverForRearrangeLeft = false;
-                            newVm.IsDraggedOverForRearrangeRight = false;
+                            Items.Move(Items.IndexOf(draggedItem), Items.IndexOf(targetItem));
+                            targetItem.IsDraggedOver = false;
+                            targetItem.IsDraggedOverForRearrangeLeft = false;
+                            targetItem.IsDraggedOverForRearrangeRight = false;
                         }
                     }
                 }
@@ -1887,7 +1886,7 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
                         string dirPath = Path.GetDirectoryName(path);
                         string fileName = Path.GetFileName(path);
                         Shell32.Shell shell = new Shell32.Shell();
-                        Shell32.Folder folder = shell.NameSpace((object)dirPath);
+                        Shell32.Folder folder = shell.NameSpace(dirPath);
                         Shell32.FolderItem folderItem = folder.ParseName(fileName);
                         if (folderItem != null) {
                             Shell32.ShellLinkObject link = (Shell32.ShellLinkObject)folderItem.GetLink;
@@ -2114,29 +2113,29 @@ namespace PortalsMVVM.ViewModel.PortalWindow {
             }
         }
 
-        private void ListBoxLostFocus(KeyboardFocusChangedEventArgs obj) {
-            if (obj == null) {
+        private void ListBoxLostFocus(KeyboardFocusChangedEventArgs e) {
+            if (e == null) {
                 return;
             }
             // Focus moving to another item or a context menu is part of working with the
             // selection, so the selection is kept.
-            if ((obj.NewFocus is ListBoxItemMultiDrag || obj.NewFocus is System.Windows.Controls.ContextMenu)) {
+            if ((e.NewFocus is ListBoxItemMultiDrag || e.NewFocus is System.Windows.Controls.ContextMenu)) {
                 return;
             }
             UnselectAll(null);
             // The rename box is focused after the selection is cleared, but this still returns
             // before auto-minimize.
-            if (obj.NewFocus is TextBox && ((TextBox)obj.NewFocus).Name.Equals("RenameItemTextBox")) {
+            if (e.NewFocus is TextBox && ((TextBox)e.NewFocus).Name.Equals("RenameItemTextBox")) {
                 return;
             }
-            if (obj.NewFocus is FrameworkElement) {
+            if (e.NewFocus is FrameworkElement) {
                 //This if statment is for opening rename on an item, the selection would be lost because the focus is sent to
                 //the context menu or its buttons, after clicking the rename button the focus is sent to the texbtox and the previous check
                 //needs to be exempted for it to work.
-                if ((obj.NewFocus) is Button && obj.OldFocus is MenuItem) {
+                if ((e.NewFocus) is Button && e.OldFocus is MenuItem) {
                     return;
                 }
-                if (((FrameworkElement)obj.NewFocus).Tag != null && ((FrameworkElement)obj.NewFocus).Tag.ToString().Equals("TitleBar")) {
+                if (((FrameworkElement)e.NewFocus).Tag != null && ((FrameworkElement)e.NewFocus).Tag.ToString().Equals("TitleBar")) {
                     return;
                 }
 
