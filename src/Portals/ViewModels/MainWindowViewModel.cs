@@ -369,17 +369,17 @@ namespace Portals.ViewModels
                 // The Run key is opened writable. SetValue overwrites any existing entry with the
                 // same name.
                 using var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-                var exe = Assembly.GetExecutingAssembly();
+                var assembly = Assembly.GetExecutingAssembly();
                 if (value)
                 {
                     // The value is the path of the running program's .exe (the assembly itself is
                     // a .dll), so a launch from a different location rewrites it on the next toggle.
-                    key.SetValue(exe.GetName().Name, Environment.ProcessPath);
+                    key.SetValue(assembly.GetName().Name, Environment.ProcessPath);
                 }
                 else
                 {
                     // Passing false means no exception is thrown if the value is already absent.
-                    key.DeleteValue(exe.GetName().Name, false);
+                    key.DeleteValue(assembly.GetName().Name, false);
                 }
             }
         }

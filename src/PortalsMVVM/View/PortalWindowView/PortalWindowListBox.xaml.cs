@@ -6,7 +6,7 @@ using PortalsMVVM.ViewModel.PortalWindow;
 namespace PortalsMVVM.View.PortalWindowView
 {
     /// <summary>
-    /// Interaction logic for PortalWindowMainContent.xaml
+    /// Interaction logic for PortalWindowListBox.xaml
     /// </summary>
     public partial class PortalWindowListBox : Grid
     {
